@@ -1,0 +1,33 @@
+using System.Web;
+using Cysafen.Knight.Core;
+using Cysafen.Knight.InnerService;
+
+namespace Cysafen.Knight.KnightWeb.Ashx
+{
+    /// <summary>
+    /// Summary description for DiskChart
+    /// </summary>
+    public class DiskChart : IHttpHandler
+    {
+
+        public void ProcessRequest(HttpContext context)
+        {
+            context.Response.ContentType = "text/plain";
+
+            string strChart = InnerSvrCls.Instance.GetDiskUsedChart();
+            context.Response.Write(strChart);
+        }
+
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+
+
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.IO;
+using Cysafen.Knight.WebServicesHelp;
+using Cysafen.Knight.Core.KnightConfig;
+
+namespace Cysafen.Knight.KnightWeb.ClientBackup
+{
+    public class MutualBackup2 : System.Web.UI.Page
+    {
+        MutualBackupInfo info = new MutualBackupInfo();
+        DB dbmanage = new DB();
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            //授权验证
+            string type = Server.UrlDecode(Request.QueryString["ty"]);
+            string currentIP = Request.ServerVariables["REMOTE_ADDR"];
+            bool re=new Common.UserLogin().Login(type);
+            if (re == true)
+            {
+                info.BackupAIP = currentIP;
+                info.BackupBIP = Request.ServerVariables["Local_Addr"];
+                info.BackupTime = System.DateTime.Now.ToString();
+                info.ExecTime = System.DateTime.Now.ToString();
+                info.State = 1;
+                if (Request.Files.Count > 0)
+                {
+                    foreach (string s in Request.Files.AllKeys)
+                    {
+                        HttpPostedFile file = Request.Files[s];
+
+                        string path = "/Backup/";
+
+                        //创建文件夹
+                        DirectoryInfo di = new DirectoryInfo(Server.MapPath(path));
+                        if (di.Exists == false)
+                        {
+                            di.Create();
+                        }
+                        //创建数据库备份日志
+
+                        string name = Path.GetFileName(file.FileName) + "." + System.DateTime.Now.ToString("yyyy年MM月dd HH时mm分ss秒");
+                        info.Name = name;
+                        dbmanage.InsterBackManger(info);
+                        try
+                        {
+                            //保存文件
+                            file.SaveAs(Server.MapPath(path + name));
+                            int id = dbmanage.GetMaxId();
+                            string UploadTime = System.DateTime.Now.ToString();
+                            dbmanage.UpdateUploadTime(id, UploadTime);
+                            //修改数据库备份日志
+                            dbmanage.UpdateState(id, 2);
+                        }
+                        catch
+                        {
+                            int id1 = dbmanage.GetMaxId();
+                            //修改数据库备份日志
+                            dbmanage.UpdateState(id1, 1);
+                        }
+
+                    }
+                }
+            }
+            
+        }
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Xml;
+using Cysafen.Knight.Entity;
+using Cysafen.Knight.WebServicesHelp;
+using Cysafen.Knight.KnightWeb.Common;
+using Cysafen.Knight.InnerService;
+using Cysafen.Knight.WebServicesHelp;
+
+namespace Cysafen.Knight.KnightWeb.ClientBackup
+{
+    public partial class ServerMonitor : System.Web.UI.Page
+    {
+        IS inner = new IS();
+        protected void Page_Load(object sender, EventArgs e) {
+            SocketsMonitor ms = new SocketsMonitor();
+
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.InnerXml = "<ServerMonitor></ServerMonitor>";
+            XmlNode rootNode = xmlDoc.SelectSingleNode("ServerMonitor");
+
+            XmlElement element_Status = xmlDoc.CreateElement("Status");
+
+            Response.Charset = "uft-8";
+            Response.ContentType = "text/xml";
+
+            string uid = Request.Form["ty"];
+            bool IsLogin = true;
+            string username = null;
+            string userpwd = null;
+            string moniortype = null;
+            if (string.IsNullOrEmpty(uid)) {
+                IsLogin = false;
+            }
+            else {
+                string ts = Decipher.RsaDecrypt(Encoding.UTF8.GetString(Convert.FromBase64String(Server.UrlDecode(uid))));
+                string[] vs = ts.Split(':');
+                if (vs == null || vs.Length == 0) {
+                    IsLogin = false;
+                }
+                else {
+                    username = vs[0];
+                    userpwd = vs[1];
+                    moniortype = vs[2];
+                    if (GetUser(username, userpwd)) {
+                        IsLogin = true;
+                    } else {
+                        IsLogin = false;
+                    }
+                    if (IsLogin) {
+                        UserLogin user = new UserLogin();
+                        if (user.Login(uid)) {
+                            element_Status.InnerText = "true";
+                            rootNode.AppendChild(element_Status);
+                            if (!string.IsNullOrEmpty(moniortype)) {
+                                moniortype = moniortype.Trim();
+                                string[] Mts=moniortype.Split(' ');
+                                XmlElement element_ArrayList = xmlDoc.CreateElement("SocketList");
+                                rootNode.AppendChild(element_ArrayList);
+                                for (int i = 0; i < Mts.Length; i++) {
+                                    XmlElement element_SocketInfo = xmlDoc.CreateElement("SocketInfo");
+                                    element_ArrayList.AppendChild(element_SocketInfo);
+
+                                    //获取数据
+                                    SocketMonitor socket = new SocketMonitor();
+                                    IList<SocketsMonitor> list = socket.GetMoniotrInfo(int.Parse(Mts[i]));
+                                    if (list != null) {
+                                        foreach (SocketsMonitor oneModel in list) {
+                                            // MonitorList
+                                            XmlElement element_MonitorList = xmlDoc.CreateElement("MonitorList");
+                                            element_SocketInfo.AppendChild(element_MonitorList);
+
+                                            //AIP
+                                            XmlElement element_AIP = xmlDoc.CreateElement("AIP");
+                                            element_AIP.InnerText = oneModel._AIP;
+                                            element_MonitorList.AppendChild(element_AIP);
+
+                                            //APort
+                                            XmlElement element_SocketType = xmlDoc.CreateElement("APort");
+                                            element_SocketType.InnerText = oneModel._APort.ToString();
+                                            element_MonitorList.AppendChild(element_SocketType);
+
+                                            //SocketIP
+                                            XmlElement element_SocketIP = xmlDoc.CreateElement("BIP");
+                                            element_SocketIP.InnerText = oneModel._BIP;
+                                            element_MonitorList.AppendChild(element_SocketIP);
+
+                                            //SocketPort
+                                            XmlElement element_SocketPort = xmlDoc.CreateElement("BPort");
+                                            element_SocketPort.InnerText = oneModel._BPort.ToString();
+                                            element_MonitorList.AppendChild(element_SocketPort);
+
+                                        }
+                                    }
+
+                                }
+
+                            }
+                            else {
+                                XmlElement element_ArrayList = xmlDoc.CreateElement("SocketList");
+                                rootNode.AppendChild(element_ArrayList);
+                            }
+                        }
+                        else {
+                            element_Status.InnerText = "false";
+                            rootNode.AppendChild(element_Status);
+
+                            XmlElement element_Desc = xmlDoc.CreateElement("Desc");
+                            element_Desc.InnerText = "Error";
+                            rootNode.AppendChild(element_Desc);
+                        }
+                    }
+
+                }
+            }
+
+            string rt = xmlDoc.InnerXml.Replace(" ", null).Replace("\n", null).Replace("\r", null);
+            Response.Write(rt);
+        }//load
+
+        public bool GetUser(string Username, string UserPwd) {
+            if (!string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(UserPwd)) {
+
+                bool result = inner.AdminLogin(Username, UserPwd);
+                if (result == true) {
+
+                    return true;
+                }
+                return false;
+            }
+
+            return false;
+        }
+    }
+}

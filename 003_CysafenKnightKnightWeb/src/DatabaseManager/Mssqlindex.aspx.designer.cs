@@ -1,0 +1,9 @@
+namespace Cysafen.Knight.KnightWeb.DatabaseManager
+{
+    public partial class MssqlIndex
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Repeater Repeater1;
+        protected global::System.Web.UI.WebControls.Button btnRefresh;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cysafen.Knight.KnightWeb.DatabaseManager
+{
+    public partial class Upload
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
