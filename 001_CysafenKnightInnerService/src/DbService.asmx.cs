@@ -321,7 +321,7 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "获取自动备份列表")]
         [KnightSoapExtension]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
-        public IList<TimingBackupInfo> GetBackupList()
+        public List<TimingBackupInfo> GetBackupList()
         {
             return new KnightConfig().GetBackUpList();
         }
@@ -365,7 +365,7 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "获取备份文件")]
         [KnightSoapExtension]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
-        public IList<TimingBackupInfo> GetBackupInfo(int id)
+        public List<TimingBackupInfo> GetBackupInfo(int id)
         {
             var d = new KnightConfig();
             if (String.IsNullOrEmpty(id.ToString()))
@@ -467,7 +467,7 @@ namespace Cysafen.Knight.InnerService
         [WebMethod(Description = "双机备份信息查询")]
         [KnightSoapExtension]
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
-        public IList<MutualBackupInfo> GetBackTb(int states, bool isBack)
+        public List<MutualBackupInfo> GetBackTb(int states, bool isBack)
         {
             return new KnightConfig().GetBackTabel(states, isBack);
         }

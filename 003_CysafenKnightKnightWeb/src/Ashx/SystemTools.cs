@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using Cysafen.Knight.Entity;
+using ProcessInfo = Cysafen.Knight.Entity.ProcessInfo;
 using Cysafen.Knight.InnerService;
 
 namespace Cysafen.Knight.KnightWeb.Ashx

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using Cysafen.Knight.Core;
 using Cysafen.Knight.KnightWeb.Common;
-using Cysafen.Knight.KnightWeb.Common.Upload;
 using Cysafen.Knight.WebServicesHelp;
 using Cysafen.Knight.Core.KnightConfig;
 

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="DbService.asmx.cs" Class="Cysafen.Knight.InnerService.DbService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ResourcesCenter.asmx.cs" Class="Cysafen.Knight.InnerService.ResourcesCenter" %>

@@ -1,0 +1,6 @@
+namespace Cysafen.Knight.WebServicesHelp
+{
+    public class SO
+    {
+    }
+}

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="Software.cs" Class="Cysafen.Knight.KnightWeb.Ashx.Software" %>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="SystemTools.cs" Class="Cysafen.Knight.KnightWeb.Ashx.SystemTools" %>

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Cysafen.Knight.KnightWeb.Global" Language="C#" %>

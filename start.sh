@@ -1,0 +1,90 @@
+#!/bin/bash
+# Starts the panel: ./start.sh           build if needed, then MariaDB, the two web parts and nginx
+#                   ./start.sh desktop   the desktop console (IPPolicy) under Xvfb
+#                   ./start.sh test      start, then build and run the tests
+set -e
+ROOT="$(cd "$(dirname "$0")" && pwd)"
+RUN="$ROOT/runtime"
+PORT=52188
+export PATH="$ROOT/stubs/bin:$PATH" MONO_IOMAP=all
+# the vendor's servers are reached through the local stand-in host (not used by the build)
+PROXY=(env http_proxy="http://127.0.0.1:$PORT" no_proxy="127.0.0.1,localhost")
+WEB="$ROOT/003_CysafenKnightKnightWeb/src"
+INNER="$ROOT/001_CysafenKnightInnerService/src"
+MAIN4="$ROOT/002_CysafenKnightMain4/bin/Debug/net48/Cysafen.Knight.Main4.exe"
+
+build() {
+  local stamp="$RUN/.built"
+  if [ ! -f "$stamp" ] || [ -n "$(find "$ROOT" -path "$RUN" -prune -o -path "$ROOT/tests" -prune -o \
+       \( -name '*.cs' -o -name '*.csproj' -o -name '*.resx' \) -newer "$stamp" -print -quit)" ]; then
+    dotnet build "$ROOT/Knight.sln" -nologo -v q
+    touch "$stamp"
+  fi
+}
+
+# the untracked runtime folder, made from the shipped defaults on first start
+mkdir -p "$RUN"
+[ -d "$RUN/config" ] || cp -r "$ROOT/defaults/config" "$RUN/config"
+build
+
+case "$1" in
+  desktop)
+    exec "${PROXY[@]}" xvfb-run -a mono "$MAIN4" ;;
+esac
+
+# stop what an earlier start left running
+for p in "$RUN"/*.pid; do
+  [ -f "$p" ] && kill "$(cat "$p")" 2>/dev/null || true
+  rm -f "$p"
+done
+sleep 1
+
+mkdir -p "$RUN/nginx/logs"
+cat > "$RUN/nginx/nginx.conf" <<CONF
+user root;
+pid $RUN/nginx.pid;
+error_log $RUN/nginx/logs/error.log;
+events { worker_connections 256; }
+http {
+  access_log $RUN/nginx/logs/access.log;
+  client_max_body_size 100m;
+  server {
+    listen 127.0.0.1:$PORT default_server;
+    server_name 127.0.0.1 localhost;
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_read_timeout 600;
+      fastcgi_pass unix:$RUN/fastcgi.sock;
+    }
+  }
+}
+CONF
+rm -f "$RUN/fastcgi.sock"
+nohup "${PROXY[@]}" fastcgi-mono-server4 --applications="/:$WEB,/InnerService:$INNER" --socket=unix --filename="$RUN/fastcgi.sock" \
+  --logfile="$RUN/fastcgi.log" --loglevels=Standard >"$RUN/fastcgi.out" 2>&1 &
+echo $! > "$RUN/fastcgi.pid"
+for i in $(seq 1 60); do [ -S "$RUN/fastcgi.sock" ] && break; sleep 0.5; done
+nginx -c "$RUN/nginx/nginx.conf" -p "$RUN/nginx"
+
+# the first request compiles the pages: wait until the panel answers
+for i in $(seq 1 120); do
+  curl -s -o /dev/null "http://127.0.0.1:$PORT/Login.aspx" && break
+  sleep 1
+done
+echo "Panel:   http://127.0.0.1:$PORT/Login.aspx"
+echo "Account: admin / knight"
+
+case "$1" in
+  test)
+    dotnet build "$ROOT/tests/Knight.Tests.csproj" -nologo -v q
+    XUNIT="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)"
+    cd "$ROOT/tests/bin"
+    set +e
+    timeout 2400 "${PROXY[@]}" mono "$XUNIT/xunit.console.exe" Knight.Tests.dll -parallel none -xml "$RUN/tests.xml"
+    rc=$?
+    # the plain tally, from the runner's own report
+    python3 -c 'import sys,xml.etree.ElementTree as E; a=E.parse(sys.argv[1]).getroot().find("assembly"); print("%s passed, %s failed, %s skipped" % (a.get("passed"), int(a.get("failed"))+int(a.get("errors")), a.get("skipped")))' "$RUN/tests.xml" || rc=1
+    exit $rc ;;
+esac

@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Knight.Tests
+{
+    /// <summary>
+    /// A browser of the running panel: keeps the session cookie, follows no redirect, posts forms
+    /// with the page's __VIEWSTATE and __EVENTVALIDATION.
+    /// </summary>
+    public class Panel
+    {
+        public const string Root = "http://127.0.0.1:52188";
+        private readonly CookieContainer _Cookies = new CookieContainer();
+
+        public HttpWebResponse Send(string path, string method = "GET", string body = null, string contentType = "application/x-www-form-urlencoded", string soapAction = null)
+        {
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(Root + path);
+            req.Proxy = null;
+            req.AllowAutoRedirect = false;
+            req.CookieContainer = _Cookies;
+            req.Method = method;
+            req.Timeout = 300000;
+            if (soapAction != null)
+            {
+                req.Headers.Add("SOAPAction", soapAction);
+            }
+            if (body != null)
+            {
+                byte[] bytes = Encoding.UTF8.GetBytes(body);
+                req.ContentType = contentType;
+                using (Stream s = req.GetRequestStream())
+                {
+                    s.Write(bytes, 0, bytes.Length);
+                }
+            }
+            try
+            {
+                return (HttpWebResponse)req.GetResponse();
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                return (HttpWebResponse)ex.Response;
+            }
+        }
+
+        public string Get(string path)
+        {
+            return Read(Send(path));
+        }
+
+        public string Post(string path, string form)
+        {
+            return Read(Send(path, "POST", form));
+        }
+
+        public static string Read(HttpWebResponse resp)
+        {
+            using (resp)
+            using (StreamReader r = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
+            {
+                return r.ReadToEnd();
+            }
+        }
+
+        /// <summary>Posts back the page at path with its hidden fields and the given fields (name=value&amp;...).</summary>
+        public string PostBack(string path, string fields)
+        {
+            string page = Get(path);
+            StringBuilder form = new StringBuilder(fields);
+            foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*name=\"(__[A-Z]+)\"[^>]*value=\"([^\"]*)\""))
+            {
+                form.Append("&").Append(m.Groups[1].Value).Append("=").Append(Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
+            }
+            return Post(path, form.ToString());
+        }
+
+        /// <summary>Calls a web method of the running InnerService with SOAP 1.1; header is the UserHeader or null.</summary>
+        public string Soap(string service, string method, string args, string user = null, string pwd = null)
+        {
+            string header = user == null ? "" :
+                "<soap:Header><UserHeader xmlns=\"http://tempuri.org/\"><UserName>" + user + "</UserName><Password>" + pwd + "</Password></UserHeader></soap:Header>";
+            string body = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">" + header +
+                "<soap:Body><" + method + " xmlns=\"http://tempuri.org/\">" + args + "</" + method + "></soap:Body></soap:Envelope>";
+            return Read(Send("/InnerService/" + service + ".asmx", "POST", body, "text/xml; charset=utf-8", "\"http://tempuri.org/" + method + "\""));
+        }
+    }
+}
