@@ -5,7 +5,7 @@
 set -e
 ROOT="$(cd "$(dirname "$0")" && pwd)"
 RUN="$ROOT/runtime"
-PORT=52188
+PORT=${KNIGHT_PORT:-52188}  # another port only for a second checkout on the same machine
 export PATH="$ROOT/stubs/bin:$PATH" MONO_IOMAP=all
 # the vendor's servers are reached through the local stand-in host (not used by the build)
 PROXY=(env http_proxy="http://127.0.0.1:$PORT" no_proxy="127.0.0.1,localhost")

@@ -12,7 +12,7 @@ namespace Knight.Tests
     /// </summary>
     public class Panel
     {
-        public const string Root = "http://127.0.0.1:52188";
+        public static readonly string Root = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("KNIGHT_PORT") ?? "52188");
         private readonly CookieContainer _Cookies = new CookieContainer();
 
         public HttpWebResponse Send(string path, string method = "GET", string body = null, string contentType = "application/x-www-form-urlencoded", string soapAction = null)
