@@ -10,10 +10,27 @@ namespace Knight.Tests
     /// A browser of the running panel: keeps the session cookie, follows no redirect, posts forms
     /// with the page's __VIEWSTATE and __EVENTVALIDATION.
     /// </summary>
-    public class Panel
+    public class Panel : IDisposable
     {
         public static readonly string Root = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("KNIGHT_PORT") ?? "52188");
         private readonly CookieContainer _Cookies = new CookieContainer();
+
+        /// <summary>A panel logged in as the administrator; Dispose logs out (one login per name at a time).</summary>
+        public static Panel LoggedIn(string user = "admin", string pwd = "knight")
+        {
+            Panel p = new Panel();
+            string r = p.Post("/Ashx/login.ashx?act=login", "loginId=" + user + "&password=" + Uri.EscapeDataString(pwd) + "&mac=");
+            if (r != "{success:true}")
+            {
+                throw new InvalidOperationException(r);
+            }
+            return p;
+        }
+
+        public void Dispose()
+        {
+            Get("/Index.aspx?act=exit");
+        }
 
         public HttpWebResponse Send(string path, string method = "GET", string body = null, string contentType = "application/x-www-form-urlencoded", string soapAction = null)
         {
