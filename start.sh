@@ -82,7 +82,7 @@ case "$1" in
     XUNIT="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)"
     cd "$ROOT/tests/bin"
     set +e
-    timeout 2400 "${PROXY[@]}" mono "$XUNIT/xunit.console.exe" Knight.Tests.dll -parallel none -xml "$RUN/tests.xml"
+    timeout 2400 "${PROXY[@]}" xvfb-run -a mono "$XUNIT/xunit.console.exe" Knight.Tests.dll -parallel none -xml "$RUN/tests.xml"
     rc=$?
     # the plain tally, from the runner's own report
     python3 -c 'import sys,xml.etree.ElementTree as E; a=E.parse(sys.argv[1]).getroot().find("assembly"); print("%s passed, %s failed, %s skipped" % (a.get("passed"), int(a.get("failed"))+int(a.get("errors")), a.get("skipped")))' "$RUN/tests.xml" || rc=1
