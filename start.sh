@@ -39,6 +39,12 @@ for p in "$RUN"/*.pid; do
 done
 sleep 1
 
+# the resource center's packages (stubs/resource-center/<id>), served by the files.example stand-in
+mkdir -p "$RUN/packages"
+for d in "$ROOT"/stubs/resource-center/*/; do
+  n="$(basename "$d")"; rm -f "$RUN/packages/$n.zip"; (cd "$d" && zip -qr "$RUN/packages/$n.zip" .)
+done
+
 mkdir -p "$RUN/nginx/logs"
 cat > "$RUN/nginx/nginx.conf" <<CONF
 user root;
@@ -58,6 +64,13 @@ http {
       fastcgi_read_timeout 600;
       fastcgi_pass unix:$RUN/fastcgi.sock;
     }
+  }
+  server {  # the vendor's resource center: its soft list and packages, served slowly
+    listen 127.0.0.1:$PORT;
+    server_name files.example;
+    root $ROOT/stubs/files.example;
+    location = /SoftList.aspx { types { } default_type text/xml; }
+    location /packages/ { alias $RUN/packages/; limit_rate 512; }
   }
 }
 CONF
