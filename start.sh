@@ -25,6 +25,7 @@ build() {
 # the untracked runtime folder, made from the shipped defaults on first start
 mkdir -p "$RUN"
 [ -d "$RUN/config" ] || cp -r "$ROOT/defaults/config" "$RUN/config"
+"$ROOT/stubs/iis/seed.sh" "$RUN"  # the IIS stand-in: registry values and applicationHost.config
 build
 
 case "$1" in

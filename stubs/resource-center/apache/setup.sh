@@ -4,7 +4,7 @@
 cd "$(dirname "$0")"
 case "$1" in
   install)
-    [ -z "$2" ] || sed -i "s/^Listen 80$/Listen $2/" conf/httpd.conf
+    [ -z "$2" ] || sed -i -e "s/^Listen 80$/Listen $2/" -e "s/<VirtualHost \*:80>/<VirtualHost *:$2>/" conf/httpd.conf conf/vhost/*.conf
     chmod +x httpd
     sc create Apache2.4 binPath= "$PWD/httpd" start= auto DisplayName= "Apache2.4" && sc start Apache2.4 ;;
   uninstall)

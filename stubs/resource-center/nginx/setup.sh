@@ -4,7 +4,7 @@
 cd "$(dirname "$0")"
 case "$1" in
   install)
-    [ -z "$2" ] || sed -i "s/listen 80;/listen $2;/" conf/nginx.conf
+    [ -z "$2" ] || sed -i "s/listen 80;/listen $2;/" conf/nginx.conf conf/vhost/*.conf
     chmod +x nginx
     sc create nginx binPath= "$PWD/nginx" start= auto DisplayName= "Nginx" && sc start nginx ;;
   uninstall)

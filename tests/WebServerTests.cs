@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Knight.Tests
+{
+    public class WebServerTests : IClassFixture<WebServerTests.Servers>
+    {
+        private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", ".."));
+        private static readonly string Dir = Path.Combine(Root, "runtime", "websrv-test");
+        private static readonly string IisConfig = Path.Combine(Root, "runtime", "iis", "config", "applicationHost.config");
+
+        /// <summary>Nginx with PHP (port 52281) and Apache with Serv-U (52283), installed through Software.ashx for these tests.</summary>
+        public class Servers : IDisposable
+        {
+            public Servers()
+            {
+                using (Panel p = Panel.LoggedIn())
+                {
+                    Assert.Equal("complete", p.Get("/Ashx/Software.ashx?srv=nginx&opr=install&sftname=nginx,php&port=52281&path=" + Uri.EscapeDataString(Dir)));
+                    Assert.Equal("complete", p.Get("/Ashx/Software.ashx?srv=apache&opr=install&sftname=apache,servu&port=52283&path=" + Uri.EscapeDataString(Dir)));
+                }
+            }
+
+            public void Dispose()
+            {
+                using (Panel p = Panel.LoggedIn())
+                {
+                    p.Get("/Ashx/Software.ashx?srv=nginx&opr=uninstall&sftname=php&uninstallsrv=true");
+                    p.Get("/Ashx/Software.ashx?srv=apache&opr=uninstall&sftname=servu&uninstallsrv=true");
+                }
+            }
+        }
+
+        /// <summary>Posts the page's form as a browser would: its text and hidden fields, with the given fields over them.</summary>
+        private static string Submit(Panel p, string path, params string[] fields)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(p.Get(path), "<input[^>]*type=\"(text|hidden)\"[^>]*>"))
+            {
+                form[Regex.Match(m.Value, " name=\"([^\"]*)\"").Groups[1].Value] = WebUtility.HtmlDecode(Regex.Match(m.Value, " value=\"([^\"]*)\"").Groups[1].Value);
+            }
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                form[fields[i]] = fields[i + 1];
+            }
+            return p.Post(path, string.Join("&", form.Select(f => f.Key + "=" + Uri.EscapeDataString(f.Value))));
+        }
+
+        [Fact]
+        public void IisSettingShowsDefaultDocumentsAndSavesAChangedList()
+        {
+            string saved = File.ReadAllText(IisConfig);
+            try
+            {
+                using (Panel p = Panel.LoggedIn())
+                {
+                    Assert.Contains("<option value=\"iisstart.htm\">", p.Get("/ServerBuild/IisSetting.aspx"));
+                    Assert.Contains("修改成功", Submit(p, "/ServerBuild/IisSetting.aspx", "hiddenDefDoc", "index.php default.aspx", "btnSet", "保存"));
+                    string page = p.Get("/ServerBuild/IisSetting.aspx");
+                    Assert.Contains("<option value=\"index.php\">", page);
+                    Assert.DoesNotContain("iisstart.htm", page);
+                }
+            }
+            finally
+            {
+                File.WriteAllText(IisConfig, saved);
+            }
+        }
+
+        [Fact]
+        public void NginxPortChangeIsRefusedOnATakenPortAndAppliedOnAFreeOne()
+        {
+            using (Panel p = Panel.LoggedIn())
+            {
+                Assert.Contains("端口被占用", Submit(p, "/ServerBuild/Nginx.aspx", "txtPort", new Uri(Panel.Root).Port.ToString(), "hiddenDefDoc", "index.html", "btnSet", "保存"));
+                Assert.Contains("修改成功", Submit(p, "/ServerBuild/Nginx.aspx", "txtPort", "52282", "hiddenDefDoc", "index.html index.php", "btnSet", "保存"));
+                Assert.Contains("Welcome to nginx", new WebClient { Proxy = null }.DownloadString("http://127.0.0.1:52282/"));
+                Assert.Contains("value=\"52282\"", p.Get("/ServerBuild/Nginx.aspx"));
+            }
+        }
+
+        [Fact]
+        public void SiteSettingsSaveAChangedDomainListThatSiteListShows()
+        {
+            string saved = File.ReadAllText(IisConfig);
+            try
+            {
+                using (Panel p = Panel.LoggedIn())
+                {
+                    Assert.Contains("Default Web Site", p.Get("/SiteManager/SiteList.aspx?type=IIS"));
+                    Submit(p, "/SiteManager/View.aspx?opertype=set&sitename=Default+Web+Site", "txtDomain", "www.knight.example", "btnSet", "保存");
+                    Assert.Contains("<td>localhost www.knight.example</td>", p.Get("/SiteManager/SiteList.aspx"));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(IisConfig, saved);
+            }
+        }
+
+        [Fact]
+        public void FtpInfoAddsAUserToServUOnce()
+        {
+            using (Panel p = Panel.LoggedIn())
+            {
+                string page = "/SiteManager/FTPinfo.aspx?operType=" + Uri.EscapeDataString("添加") + "&sitename=sample";
+                Assert.Contains("添加成功", Submit(p, page, "txtuser", "knight", "txtpwd", "secret", "txtSize", "50", "btnSet", "添加"));
+                string ini = File.ReadAllText(Path.Combine(Dir, "servu", "ServUDaemon.ini"));
+                Assert.Contains("User1=knight|1|0", ini);
+                Assert.Contains("[USER=knight|1]", ini);
+                Assert.Contains("HomeDir=" + Path.Combine(Dir, "apache", "htdocs"), ini);
+                Assert.Contains("DiskQuota=1|52428800|0", ini);
+                Assert.Contains("添加失败", Submit(p, page, "txtuser", "knight", "txtpwd", "other", "txtSize", "50", "btnSet", "添加"));
+            }
+        }
+
+        [Fact]
+        public void PhpSettingSavesPhpIni()
+        {
+            string ini = Path.Combine(Dir, "php", "php.ini");
+            using (Panel p = Panel.LoggedIn())
+            {
+                Assert.Contains("memory_limit = 128M", p.Get("/ServerBuild/PhpSetting.aspx?type=Nginx"));
+                Assert.Contains("保存成功", Submit(p, "/ServerBuild/PhpSetting.aspx?type=Nginx", "txtIni", File.ReadAllText(ini).Replace("128M", "256M"), "btnSave", "保存"));
+            }
+            Assert.Contains("memory_limit = 256M", File.ReadAllText(ini));
+        }
+    }
+}
