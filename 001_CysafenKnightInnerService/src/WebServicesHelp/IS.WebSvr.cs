@@ -74,20 +74,20 @@ namespace Cysafen.Knight.WebServicesHelp
         public bool WebSvrStatus(WebSvrType type)
         {
             string output;
-            Downloads.Run("sc", "query \"" + Service(type) + "\"", out output);
+            Sc("query", type, out output);
             return output.Contains("RUNNING");
         }
 
         public bool WebSvrStart(WebSvrType type)
         {
             string output;
-            return Downloads.Run("sc", "start \"" + Service(type) + "\"", out output) == 0;
+            return Sc("start", type, out output);
         }
 
         public bool WebSvrStop(WebSvrType type)
         {
             string output;
-            return Downloads.Run("sc", "stop \"" + Service(type) + "\"", out output) == 0;
+            return Sc("stop", type, out output);
         }
 
         public bool WebSvrRestart(WebSvrType type)
@@ -191,9 +191,8 @@ namespace Cysafen.Knight.WebServicesHelp
                 XmlElement app = (XmlElement)site.SelectSingleNode("application[@path='/']");
                 info.SiteDir = ((XmlElement)app.SelectSingleNode("virtualDirectory[@path='/']")).GetAttribute("physicalPath");
                 info.SiteLogDir = ((XmlElement)Child(site, "logFile")).GetAttribute("directory");
-                XmlElement limits = Child(site, "limits");
-                info.ConnLimit = long.Parse(limits.GetAttribute("maxConnections") == "" ? "4294967295" : limits.GetAttribute("maxConnections"));
-                info.BandLimit = long.Parse(limits.GetAttribute("maxBandwidth") == "" ? "4294967295" : limits.GetAttribute("maxBandwidth"));
+                info.ConnLimit = long.Parse(Child(site, "limits").GetAttribute("maxConnections"));
+                info.BandLimit = long.Parse(Child(site, "limits").GetAttribute("maxBandwidth"));
                 info.DefDoc = IisDocs(IisFiles(doc, siteName, false));
                 string pool = app.GetAttribute("applicationPool");
                 info.IsSingleAppPool = pool == siteName;
@@ -362,9 +361,13 @@ namespace Cysafen.Knight.WebServicesHelp
             return Soft(type, name).GetAttribute("Path");
         }
 
-        private static string Service(WebSvrType type)
+        /// <summary>
+        /// sc 命令作用于服务器的服务 (IIS: W3SVC)
+        /// </summary>
+        private static bool Sc(string cmd, WebSvrType type, out string output)
         {
-            return type == WebSvrType.IIS ? "W3SVC" : Soft(type, ServerName(type)).GetAttribute("Service");
+            string service = type == WebSvrType.IIS ? "W3SVC" : Soft(type, ServerName(type)).GetAttribute("Service");
+            return Downloads.Run("sc", cmd + " \"" + service + "\"", out output) == 0;
         }
 
         private static string ConfPath(WebSvrType type)

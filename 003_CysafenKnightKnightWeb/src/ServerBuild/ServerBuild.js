@@ -1,5 +1,5 @@
-// 安装页: 按钮经 ../Ashx/Software.ashx 安装或卸载软件 (srv: iis|apache|nginx), 完成后刷新页面
-function soft(srv, opr, names, withSrv) {
+// 安装页 (定义 srv: iis|apache|nginx 和 server: 服务器的软件ID): 按钮经 ../Ashx/Software.ashx 安装或卸载软件, 完成后刷新
+function soft(opr, names, withSrv) {
     var port = document.getElementById('txtPort'), x = new XMLHttpRequest();
     var q = 'srv=' + srv + '&opr=' + opr + '&sftname=' + names + (opr == 'install'
         ? '&path=' + encodeURIComponent(document.getElementById('txtPath').value) + '&port=' + (port ? port.value : 0)
@@ -13,10 +13,10 @@ function soft(srv, opr, names, withSrv) {
     return false;
 }
 // 全部安装: 页面上还有安装按钮的软件 (服务器本身: 还有端口输入框)
-function softAll(srv, server) {
+function softAll() {
     var ids = { txtPort: server, btnInstallPhp: 'php', btnInstallPhpMyAdmin: 'phpmyadmin', btnZendInstall: 'zend', btnServUInstall: 'servu' }, names = [];
     for (var id in ids) if (ids[id] && document.getElementById(id)) names.push(ids[id]);
-    return soft(srv, 'install', names.join(','));
+    return soft('install', names.join(','));
 }
 // 设置页: 默认文档列表的添加和删除; 保存时列表 (空格分隔) 放进 hiddenDefDoc
 function docAdd() {
