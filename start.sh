@@ -25,6 +25,13 @@ build() {
 # the untracked runtime folder, made from the shipped defaults on first start
 mkdir -p "$RUN"
 [ -d "$RUN/config" ] || cp -r "$ROOT/defaults/config" "$RUN/config"
+# the stand-in host's remote desktop settings (Windows' defaults: off, port 3389), in Mono's registry
+TS="/etc/mono/registry/LocalMachine/system/currentcontrolset/control/terminal server"
+if [ ! -f "$TS/values.xml" ]; then
+  mkdir -p "$TS/winstations/rdp-tcp"
+  printf '<values>\n<value name="fDenyTSConnections" type="int">1</value>\n</values>\n' > "$TS/values.xml"
+  printf '<values>\n<value name="PortNumber" type="int">3389</value>\n</values>\n' > "$TS/winstations/rdp-tcp/values.xml"
+fi
 build
 
 case "$1" in

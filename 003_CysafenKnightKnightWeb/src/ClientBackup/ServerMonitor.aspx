@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ServerMoniter.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.ClientBackup.ServerMonitor" %>
