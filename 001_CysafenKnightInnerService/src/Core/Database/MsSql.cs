@@ -1,24 +1,267 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Xml;
 using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core.Database
 {
+    /// <summary>
+    /// MSSQL (本机默认实例, 服务 MSSQLSERVER), 经 System.Data.SqlClient 以 T-SQL 操作
+    /// </summary>
     public class MsSql : DataBaseController
     {
         public static readonly MsSql instance = new MsSql(); private MsSql() { }
-        public static bool AutoDbCrt(DatabaseType type, string siteName, string dbName, string dbUser, string dbPwd) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public static bool GetDbInfo(DatabaseType type, string siteName) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override DataSet Databases() { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool DataBaseCrt(string dbName, int dbSize, string dbPath, int dbLogSize) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool DataBaseEdt(string dbName, string dbOldName, int dbSize, string dbPath, int dbLogSize) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool DataBaseBak(string dbName, string path, bool flag) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool DataBaseRecover(string dbName, string file) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool DataBaseAttach(string file, string dbName) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override string DataBasePath() { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool ExecNonQuery(string sql) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool DatabaseStatus(bool start) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public override bool ModifyDBPassword(string userName, string password) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
+
+        public static bool AutoDbCrt(DatabaseType type, string siteName, string dbName, string dbUser, string dbPwd)
+        {
+            if (type == DatabaseType.MsSql)
+            {
+                return AutoDbCrtMsSql(siteName, dbName, dbUser, dbPwd);
+            }
+            throw new NotImplementedException("MySQL: the database pages, MySQL server settings and DbService's MySQL methods");
+        }
+
+        public static bool GetDbInfo(DatabaseType type, string siteName)
+        {
+            if (type == DatabaseType.MsSql)
+            {
+                return GetDbInfoMsSql(siteName);
+            }
+            throw new NotImplementedException("MySQL: the database pages, MySQL server settings and DbService's MySQL methods");
+        }
+
+        /// <summary>
+        /// 创建站点时创建默认的数据库: 库, 登录名及库中的 db_owner 用户, 记入 KnightConfig 的 Databases
+        /// </summary>
+        private static bool AutoDbCrtMsSql(string siteName, string dbName, string dbUser, string dbPwd)
+        {
+            bool ok = instance.DataBaseCrt(dbName, 10, instance.DataBasePath(), 3)
+                && Run("master", string.Format("CREATE LOGIN {0} WITH PASSWORD = {1}, DEFAULT_DATABASE = {2}, CHECK_POLICY = OFF",
+                    Name(dbUser), Text(dbPwd), Name(dbName)))
+                && Run(dbName, string.Format("CREATE USER {0} FOR LOGIN {0}; EXEC sp_addrolemember N'db_owner', @user", Name(dbUser)), "@user", dbUser);
+            if (ok)
+            {
+                XmlDocument doc = KnightConfig.KnightConfig.Load();
+                XmlElement db = doc.CreateElement("Database");
+                db.SetAttribute("Type", "MsSql");
+                db.SetAttribute("Site", siteName);
+                db.SetAttribute("Name", dbName);
+                db.SetAttribute("User", dbUser);
+                KnightConfig.KnightConfig.Section(doc, "Databases").AppendChild(db);
+                KnightConfig.KnightConfig.Save(doc);
+            }
+            return ok;
+        }
+
+        /// <summary>
+        /// 站点是否有默认创建的 MSSQL 数据库
+        /// </summary>
+        private static bool GetDbInfoMsSql(string siteName)
+        {
+            foreach (XmlElement db in KnightConfig.KnightConfig.Section(KnightConfig.KnightConfig.Load(), "Databases").SelectNodes("Database"))
+            {
+                if (db.GetAttribute("Type") == "MsSql" && db.GetAttribute("Site") == siteName)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 用户数据库 (列 name)
+        /// </summary>
+        public override DataSet Databases()
+        {
+            DataSet ds = new DataSet();
+            ds.Tables.Add(SqlHelper.Exec("master", "SELECT name FROM sys.databases WHERE database_id > 4 ORDER BY name"));
+            return ds;
+        }
+
+        /// <summary>
+        /// 创建数据库: 数据文件与日志文件在 dbPath 下, 大小以 MB 计
+        /// </summary>
+        public override bool DataBaseCrt(string dbName, int dbSize, string dbPath, int dbLogSize)
+        {
+            return Run("master", string.Format("CREATE DATABASE {0} ON PRIMARY (NAME = {1}, FILENAME = {2}, SIZE = {3}MB) LOG ON (NAME = {4}, FILENAME = {5}, SIZE = {6}MB)",
+                Name(dbName), Text(dbName), Text(Path.Combine(dbPath, dbName + ".mdf")), dbSize,
+                Text(dbName + "_log"), Text(Path.Combine(dbPath, dbName + "_log.ldf")), dbLogSize));
+        }
+
+        /// <summary>
+        /// 编辑数据库: 改名, 数据/日志文件增大到给定大小 (MB); 文件留在原处 (移动文件须使库脱机)
+        /// </summary>
+        public override bool DataBaseEdt(string dbName, string dbOldName, int dbSize, string dbPath, int dbLogSize)
+        {
+            try
+            {
+                StringBuilder sql = new StringBuilder();
+                if (dbName != dbOldName)
+                {
+                    sql.AppendFormat("ALTER DATABASE {0} MODIFY NAME = {1};", Name(dbOldName), Name(dbName));
+                }
+                foreach (DataRow file in SqlHelper.Exec("master", "SELECT name, type, size / 128 AS mb FROM sys.master_files WHERE database_id = DB_ID(@db) AND file_id IN (1, 2)", "@db", dbOldName).Rows)
+                {
+                    int size = Convert.ToInt32(file["type"]) == 0 ? dbSize : dbLogSize;
+                    if (size > Convert.ToInt32(file["mb"]))
+                    {
+                        sql.AppendFormat("ALTER DATABASE {0} MODIFY FILE (NAME = {1}, SIZE = {2}MB);", Name(dbName), Text((string)file["name"]), size);
+                    }
+                }
+                return sql.Length == 0 || Run("master", sql.ToString());
+            }
+            catch (Exception ex)
+            {
+                Log.GetInstance(typeof(MsSql)).Error("编辑数据库失败", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 备份到 path 下的 库名_时间.bak; flag 为真时压缩备份
+        /// </summary>
+        public override bool DataBaseBak(string dbName, string path, bool flag)
+        {
+            string file = Path.Combine(path, dbName + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak");
+            return SqlHelper.initDb() && Run("master", "EXEC dbo.knight_backup @db, @file, @compress", "@db", dbName, "@file", file, "@compress", flag);
+        }
+
+        /// <summary>
+        /// 从备份文件还原为 dbName
+        /// </summary>
+        public override bool DataBaseRecover(string dbName, string file)
+        {
+            return SqlHelper.initDb() && Run("master", "EXEC dbo.knight_restore @db, @file", "@db", dbName, "@file", file);
+        }
+
+        /// <summary>
+        /// 附加数据库: 上传的 .mdf 与同目录的 .ldf 复制到数据目录后 FOR ATTACH
+        /// </summary>
+        public override bool DataBaseAttach(string file, string dbName)
+        {
+            try
+            {
+                string dir = DataBasePath();
+                string log = Directory.GetFiles(Path.GetDirectoryName(file), "*.ldf")[0];
+                string mdf = Path.Combine(dir, Path.GetFileName(file));
+                string ldf = Path.Combine(dir, Path.GetFileName(log));
+                File.Copy(file, mdf);
+                File.Copy(log, ldf);
+                return Run("master", string.Format("CREATE DATABASE {0} ON (FILENAME = {1}), (FILENAME = {2}) FOR ATTACH", Name(dbName), Text(mdf), Text(ldf)));
+            }
+            catch (Exception ex)
+            {
+                Log.GetInstance(typeof(MsSql)).Error("附加数据库失败", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 数据文件的默认目录 (master 数据文件所在目录)
+        /// </summary>
+        public override string DataBasePath()
+        {
+            try
+            {
+                DataTable dt = SqlHelper.Exec("master", "SELECT LEFT(physical_name, LEN(physical_name) - CHARINDEX(N'\\', REVERSE(physical_name))) FROM sys.master_files WHERE database_id = 1 AND file_id = 1");
+                return (string)dt.Rows[0][0];
+            }
+            catch (Exception ex)
+            {
+                Log.GetInstance(typeof(MsSql)).Error("读取mssql数据目录失败", ex);
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// 在 master 上执行 sql (可含 GO 分批)
+        /// </summary>
+        public override bool ExecNonQuery(string sql)
+        {
+            try
+            {
+                SqlManager.ExecBatches("master", sql);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Log.GetInstance(typeof(MsSql)).Error("执行sql失败", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 启动或停止 MSSQLSERVER 服务
+        /// </summary>
+        public override bool DatabaseStatus(bool start)
+        {
+            string output;
+            return Service(start ? "start" : "stop", out output) == 0;
+        }
+
+        /// <summary>
+        /// 修改登录名的密码; 是保存的连接用户时一并保存新密码
+        /// </summary>
+        public override bool ModifyDBPassword(string userName, string password)
+        {
+            if (!Run("master", string.Format("ALTER LOGIN {0} WITH PASSWORD = {1}", Name(userName), Text(password))))
+            {
+                return false;
+            }
+            MsSqlDBInfo info = SqlHelper.GetDBInfo;
+            if (info.UserName == userName)
+            {
+                info.Password = password;
+                SqlHelper.SetDBInfo(info);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// sc command MSSQLSERVER: 返回退出码, output 为 sc 的输出
+        /// </summary>
+        public static int Service(string command, out string output)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("sc", command + " MSSQLSERVER");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.CreateNoWindow = true;
+            using (Process p = Process.Start(psi))
+            {
+                output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return p.ExitCode;
+            }
+        }
+
+        private static bool Run(string dbName, string sql, params object[] args)
+        {
+            try
+            {
+                SqlHelper.Exec(dbName, sql, args);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Log.GetInstance(typeof(MsSql)).Error("mssql执行失败", ex);
+                return false;
+            }
+        }
+
+        // SQL 不能参数化的名称: 方括号引起
+        private static string Name(string name)
+        {
+            return "[" + name.Replace("]", "]]") + "]";
+        }
+
+        // SQL 不能参数化的文字 (文件名, 密码): N'...'
+        private static string Text(string text)
+        {
+            return "N'" + text.Replace("'", "''") + "'";
+        }
     }
 }

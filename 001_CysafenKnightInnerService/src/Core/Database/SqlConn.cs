@@ -1,12 +1,30 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.SqlClient;
 using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core.Database
 {
     public class SqlConn
     {
-        public static bool ConnSql() { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
+        /// <summary>
+        /// 用保存的设置能否连上 mssql
+        /// </summary>
+        public static bool ConnSql()
+        {
+            try
+            {
+                using (SqlConnection conn = new SqlConnection(SqlHelper.ConnString("master")))
+                {
+                    conn.Open();
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
 }

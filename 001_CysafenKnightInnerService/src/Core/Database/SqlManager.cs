@@ -1,15 +1,73 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Text.RegularExpressions;
 using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core.Database
 {
+    /// <summary>
+    /// MSSQL 的查询与 sql 文件执行, 在 DBName 库上
+    /// </summary>
     public class SqlManager
     {
         public static string DBName { get; set; } public static readonly SqlManager Instance = new SqlManager(); private SqlManager() { }
-        public DataTable GetDataTable(string safeSql) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public bool MssqlUserExist(string userName) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public int ExecSqlStr(string file) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
+
+        public DataTable GetDataTable(string safeSql)
+        {
+            return SqlHelper.Exec(DBName, safeSql);
+        }
+
+        /// <summary>
+        /// 登录名是否已存在
+        /// </summary>
+        public bool MssqlUserExist(string userName)
+        {
+            return SqlHelper.Exec(DBName, "SELECT name FROM sys.server_principals WHERE name = @name", "@name", userName).Rows.Count > 0;
+        }
+
+        /// <summary>
+        /// 执行 sql 文件; 返回执行的批数, 失败为 -1
+        /// </summary>
+        public int ExecSqlStr(string file)
+        {
+            try
+            {
+                return ExecBatches(DBName, File.ReadAllText(file));
+            }
+            catch (Exception ex)
+            {
+                Log.GetInstance(typeof(SqlManager)).Error("执行sql文件失败: " + file, ex);
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// 在一个连接上依次执行以 GO 行分开的各批 sql, 返回批数
+        /// </summary>
+        internal static int ExecBatches(string dbName, string sql)
+        {
+            int n = 0;
+            using (SqlConnection conn = new SqlConnection(SqlHelper.ConnString(dbName)))
+            {
+                conn.Open();
+                foreach (string batch in Regex.Split(sql, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                {
+                    if (batch.Trim().Length == 0)
+                    {
+                        continue;
+                    }
+                    using (SqlCommand cmd = new SqlCommand(batch, conn))
+                    {
+                        cmd.CommandTimeout = 0;
+                        cmd.ExecuteNonQuery();
+                    }
+                    n++;
+                }
+            }
+            return n;
+        }
     }
 }
