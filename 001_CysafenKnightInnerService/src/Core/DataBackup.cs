@@ -1,4 +1,5 @@
 using System;
+using Cysafen.Knight.Core.KnightConfig;
 using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core
@@ -10,7 +11,13 @@ namespace Cysafen.Knight.Core
         /// </summary>
         public static bool CreateTask(DBBackupInfo model)
         {
-            throw new NotImplementedException("Scheduled backups, mutual backups and the backup client's pages");
+            string now = DateTime.Now.ToString();
+            TimingBackupInfo task = new TimingBackupInfo
+            {
+                Name = model.Name, DBName = model.DBName, DbType = model.DbType, BackUpType = model.BackUpType,
+                ExecTime = model.ExecTime, Command = model.BackupPath, StartTime = now, EndTime = now
+            };
+            return new Backup().InsertBackup(task);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Cysafen.Knight.KnightWeb.Common
         //读取私钥
         private static string ReadPrivateKey()
         {
-            string key = "<RSAKeyValue>RSA_PRIVATE_KEY_PLACEHOLDER</RSAKeyValue>";
+            string key = System.Configuration.ConfigurationManager.AppSettings["RsaPrivateKey"];
             return key;
         }
     }

@@ -47,6 +47,7 @@ namespace Cysafen.Knight.KnightWeb.Controls
         bool IPostBackDataHandler.LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
         {
             string presentValue = postCollection[postDataKey];
+            Text = presentValue;
             if (Value != DateTime.Parse(presentValue))
             {
                 Value = DateTime.Parse(presentValue);

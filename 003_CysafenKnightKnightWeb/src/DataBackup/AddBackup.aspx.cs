@@ -16,6 +16,8 @@ namespace Cysafen.Knight.KnightWeb.DataBackup
         IS inner = new IS();
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!IsPostBack)
+            {
              txtExeTime.Visible = false;
              drSelect.Visible = false;
              drDbType.Items.Clear();
@@ -27,7 +29,8 @@ namespace Cysafen.Knight.KnightWeb.DataBackup
              {
                  drDbType.Items.Add("MySQL");
              }
-            
+             if (drDbType.Items.Count > 0) drDbType_SelectedIndexChanged(drDbType, e);
+            }
         }
 
         protected void drBackupType_SelectedIndexChanged(object sender, EventArgs e)

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DataBackup2.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.ClientBackup.DataBackup2" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="MutualBackup1.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.ClientBackup.MutualBackup1" %>

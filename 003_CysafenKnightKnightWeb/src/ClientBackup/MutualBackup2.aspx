@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="MutualBackup2.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.ClientBackup.MutualBackup2" %>
