@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -33,6 +35,17 @@ namespace Knight.Tests
                     p.Get("/Ashx/Software.ashx?srv=nginx&opr=uninstall&sftname=php&uninstallsrv=true");
                     p.Get("/Ashx/Software.ashx?srv=apache&opr=uninstall&sftname=servu&uninstallsrv=true");
                 }
+            }
+        }
+
+        /// <summary>ty of the backup client for an account (as in BackupTests: README's public key)</summary>
+        private static string Ty(string account)
+        {
+            using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
+            {
+                rsa.FromXmlString("<RSAKeyValue><Modulus>powZFXM/EMU5XU0rs8Pv4LBn6NAgz0KUX3FEh4dGpCErfy2A7NUJ1DY6yUEStAEaAJCT7VcGGPBCZFkWDvRoBE/bL5nhI7sylSpHMuOU8pgIgETjqi9aWiIhjjAg8N0bQVDqdf0xuxoWUy5hWI4SZpq4pDSKYAOAMZ+TXftcTPs=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
+                string block = Convert.ToBase64String(rsa.Encrypt(Encoding.UTF8.GetBytes(account), false));
+                return Uri.EscapeDataString(Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(block))));
             }
         }
 
@@ -129,6 +142,14 @@ namespace Knight.Tests
                 Assert.Contains("保存成功", Submit(p, "/ServerBuild/PhpSetting.aspx?type=Nginx", "txtIni", File.ReadAllText(ini).Replace("128M", "256M"), "btnSave", "保存"));
             }
             Assert.Contains("memory_limit = 256M", File.ReadAllText(ini));
+        }
+
+        [Fact]
+        public void SiteMonitorListsTheSitesOfEachServer()
+        {
+            string xml = new Panel().Post("/ClientBackup/SiteMonitor.aspx", "ty=" + Ty("admin:knight"));
+            Assert.Contains("<Status>true</Status>", xml);
+            Assert.Equal(3, Regex.Matches(xml, "<SiteServer>").Count);
         }
     }
 }
