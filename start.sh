@@ -39,6 +39,21 @@ for p in "$RUN"/*.pid; do
 done
 sleep 1
 
+# MariaDB as Windows' service "MySQL" (through the sc stand-in): its data folder and my.ini on first start
+MY="$RUN/mysql"
+if [ ! -d "$MY" ]; then
+  mkdir -p "$MY"
+  printf '%s\n' '[mysqld]' port=3306 bind-address=127.0.0.1 "datadir=$MY/data" "socket=$MY/mysql.sock" \
+    "pid-file=$MY/mysql.pid" "log-error=$MY/error.log" user=root character-set-server=utf8mb4 \
+    old-mode=UTF8_IS_UTF8MB3,NO_NULL_COLLATION_IDS > "$MY/my.ini"  # the old-mode lets MySql.Data 6.9 connect
+  mariadb-install-db --defaults-file="$MY/my.ini" --skip-test-db >"$MY/install.log" 2>&1
+  NEWDB=1
+fi
+sc query MySQL | grep -q RUNNING || sc start MySQL >/dev/null
+for i in $(seq 1 60); do mariadb-admin --socket="$MY/mysql.sock" ping >/dev/null 2>&1 && break; sleep 0.5; done
+# root's password at install (README); the panel's MysqlConfig page saves the connection
+[ -z "$NEWDB" ] || mariadb --socket="$MY/mysql.sock" -e "SET PASSWORD FOR root@localhost = PASSWORD('knight')"
+
 mkdir -p "$RUN/nginx/logs"
 cat > "$RUN/nginx/nginx.conf" <<CONF
 user root;

@@ -89,6 +89,10 @@ namespace Knight.Tests
             StringBuilder form = new StringBuilder(fields);
             foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*name=\"(__[A-Z]+)\"[^>]*value=\"([^\"]*)\""))
             {
+                if (("&" + fields).Contains("&" + m.Groups[1].Value + "="))
+                {
+                    continue;  // given by the caller, e.g. __EVENTTARGET of a LinkButton
+                }
                 form.Append("&").Append(m.Groups[1].Value).Append("=").Append(Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
             }
             return Post(path, form.ToString());

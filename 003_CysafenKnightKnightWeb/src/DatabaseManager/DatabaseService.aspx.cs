@@ -115,7 +115,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
             string ToUrl = "Tips.aspx?tips=";
             string ToMsg = string.Empty;
 
-            if (!InnerSvrCls.Instance.MySQLConfigureExist())
+            if (InnerSvrCls.Instance.MySQLConfigureExist())
             {
                 ToMsg = "MySql链接不成功;请链接数据库;>> <a href='MysqlConfig.aspx'>链接</a>";
                 Response.Redirect(ToUrl + Server.UrlEncode(ToMsg));

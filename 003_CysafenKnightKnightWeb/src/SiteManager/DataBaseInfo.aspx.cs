@@ -36,7 +36,8 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         {
             liTip.Visible = true;
 
-            liTip.Text = HttpUtility.HtmlEncode(opertype) + "失败！";
+            bool ok = new WebServicesHelp.DB().AutoDbCrt(DatabaseType.MySql, sitename, txtname.Text, txtuser.Text, txtpwd.Text);
+            liTip.Text = HttpUtility.HtmlEncode(opertype) + (ok ? "成功！" : "失败！");
         }
     }
 }

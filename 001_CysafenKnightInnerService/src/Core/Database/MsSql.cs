@@ -8,8 +8,8 @@ namespace Cysafen.Knight.Core.Database
     public class MsSql : DataBaseController
     {
         public static readonly MsSql instance = new MsSql(); private MsSql() { }
-        public static bool AutoDbCrt(DatabaseType type, string siteName, string dbName, string dbUser, string dbPwd) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
-        public static bool GetDbInfo(DatabaseType type, string siteName) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
+        public static bool AutoDbCrt(DatabaseType type, string siteName, string dbName, string dbUser, string dbPwd) { if (type == DatabaseType.MySql) return MySql.instance.SiteDbCrt(siteName, dbName, dbUser, dbPwd); throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
+        public static bool GetDbInfo(DatabaseType type, string siteName) { if (type == DatabaseType.MySql) return xmlDoc.SiteDbExist(type, siteName); throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
         public override DataSet Databases() { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
         public override bool DataBaseCrt(string dbName, int dbSize, string dbPath, int dbLogSize) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
         public override bool DataBaseEdt(string dbName, string dbOldName, int dbSize, string dbPath, int dbLogSize) { throw new NotImplementedException("MSSQL: the database pages and DbService's MSSQL methods, written for real"); }
