@@ -22,20 +22,16 @@ namespace Cysafen.Knight.Core.Database
             {
                 return AutoDbCrtMsSql(siteName, dbName, dbUser, dbPwd);
             }
-            throw new NotImplementedException("MySQL: the database pages, MySQL server settings and DbService's MySQL methods");
+            return MySql.instance.SiteDbCrt(siteName, dbName, dbUser, dbPwd);
         }
 
         public static bool GetDbInfo(DatabaseType type, string siteName)
         {
-            if (type == DatabaseType.MsSql)
-            {
-                return GetDbInfoMsSql(siteName);
-            }
-            throw new NotImplementedException("MySQL: the database pages, MySQL server settings and DbService's MySQL methods");
+            return xmlDoc.SiteDbExist(type, siteName);
         }
 
         /// <summary>
-        /// 创建站点时创建默认的数据库: 库, 登录名及库中的 db_owner 用户, 记入 KnightConfig 的 Databases
+        /// 创建站点时创建默认的数据库: 库, 登录名及库中的 db_owner 用户, 记入 KnightConfig 的 Databases (xmlDoc)
         /// </summary>
         private static bool AutoDbCrtMsSql(string siteName, string dbName, string dbUser, string dbPwd)
         {
@@ -43,33 +39,7 @@ namespace Cysafen.Knight.Core.Database
                 && Run("master", string.Format("CREATE LOGIN {0} WITH PASSWORD = {1}, DEFAULT_DATABASE = {2}, CHECK_POLICY = OFF",
                     Name(dbUser), Text(dbPwd), Name(dbName)))
                 && Run(dbName, string.Format("CREATE USER {0} FOR LOGIN {0}; EXEC sp_addrolemember N'db_owner', @user", Name(dbUser)), "@user", dbUser);
-            if (ok)
-            {
-                XmlDocument doc = KnightConfig.KnightConfig.Load();
-                XmlElement db = doc.CreateElement("Database");
-                db.SetAttribute("Type", "MsSql");
-                db.SetAttribute("Site", siteName);
-                db.SetAttribute("Name", dbName);
-                db.SetAttribute("User", dbUser);
-                KnightConfig.KnightConfig.Section(doc, "Databases").AppendChild(db);
-                KnightConfig.KnightConfig.Save(doc);
-            }
-            return ok;
-        }
-
-        /// <summary>
-        /// 站点是否有默认创建的 MSSQL 数据库
-        /// </summary>
-        private static bool GetDbInfoMsSql(string siteName)
-        {
-            foreach (XmlElement db in KnightConfig.KnightConfig.Section(KnightConfig.KnightConfig.Load(), "Databases").SelectNodes("Database"))
-            {
-                if (db.GetAttribute("Type") == "MsSql" && db.GetAttribute("Site") == siteName)
-                {
-                    return true;
-                }
-            }
-            return false;
+            return ok && xmlDoc.CreXmlDoc(DatabaseType.MsSql, dbName, dbUser, dbPwd, siteName);
         }
 
         /// <summary>
