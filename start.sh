@@ -11,6 +11,8 @@ export PATH="$ROOT/stubs/bin:$PATH" MONO_IOMAP=all
 PROXY=(env http_proxy="http://127.0.0.1:$PORT" no_proxy="127.0.0.1,localhost")
 WEB="$ROOT/003_CysafenKnightKnightWeb/src"
 INNER="$ROOT/001_CysafenKnightInnerService/src"
+# the vendor's stand-in hosts: one application per host name (nginx's default server passes the Host on)
+VENDOR="download.example:/:$ROOT/stubs/download.example"
 MAIN4="$ROOT/002_CysafenKnightMain4/bin/Debug/net48/Cysafen.Knight.Main4.exe"
 
 build() {
@@ -62,7 +64,7 @@ http {
 }
 CONF
 rm -f "$RUN/fastcgi.sock"
-nohup "${PROXY[@]}" fastcgi-mono-server4 --applications="/:$WEB,/InnerService:$INNER" --socket=unix --filename="$RUN/fastcgi.sock" \
+nohup "${PROXY[@]}" fastcgi-mono-server4 --applications="/:$WEB,/InnerService:$INNER,$VENDOR" --socket=unix --filename="$RUN/fastcgi.sock" \
   --logfile="$RUN/fastcgi.log" --loglevels=Standard >"$RUN/fastcgi.out" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
 for i in $(seq 1 60); do [ -S "$RUN/fastcgi.sock" ] && break; sleep 0.5; done

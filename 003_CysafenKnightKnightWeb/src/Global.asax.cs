@@ -20,14 +20,19 @@ namespace Cysafen.Knight.KnightWeb
 
         private bool isSendLog = false;
 
+        private static Timer timer;
+
         protected void Application_Start(object sender, EventArgs e)
         {
+            timer = new Timer(60000);
+            timer.Elapsed += time_Elapsed;
+            timer.Start();
         }
 
 
         private void time_Elapsed(object sender, ElapsedEventArgs e)
         {
-         
+            ThreadTimer();
         }
 
         protected void Session_Start(object sender, EventArgs e)
