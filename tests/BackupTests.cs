@@ -17,6 +17,12 @@ namespace Knight.Tests
         private static readonly string Folder = Path.Combine(Root, "runtime", "backup-test");
         private readonly KnightConfig _Config = new KnightConfig();
 
+        public BackupTests()
+        {
+            // the MySQL connection as a user saves it on MysqlConfig (root / knight, README)
+            Assert.True(new Cysafen.Knight.WebServicesHelp.IS().MySqlConfig("127.0.0.1", "root", "knight", 3306, "本机"));
+        }
+
         /// <summary>ty as README builds it, URL-encoded for a form field</summary>
         private static string Ty(string account)
         {
