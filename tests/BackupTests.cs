@@ -24,7 +24,7 @@ namespace Knight.Tests
         }
 
         /// <summary>ty as README builds it, URL-encoded for a form field</summary>
-        private static string Ty(string account)
+        internal static string Ty(string account)
         {
             using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
             {

@@ -155,6 +155,16 @@ namespace Knight.Tests
         }
 
         [Fact]
+        public void DatabaseServiceStopsAndStartsMySql()
+        {
+            using (Panel p = Panel.LoggedIn())
+            {
+                Assert.Contains("已停止", p.PostBack("/DatabaseManager/DatabaseService.aspx", "btnMySQL=x"));
+                Assert.Contains("已启动", p.PostBack("/DatabaseManager/DatabaseService.aspx", "btnMySQL=x"));
+            }
+        }
+
+        [Fact]
         public void SiteDatabaseTablesAndUsersOverSoap()
         {
             using (Panel p = Panel.LoggedIn())

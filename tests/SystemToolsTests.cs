@@ -178,8 +178,9 @@ namespace Knight.Tests
                     using (TcpClient accepted = listener.AcceptTcpClient())
                     {
                         int clientPort = ((IPEndPoint)client.Client.LocalEndPoint).Port;
-                        IList<SocketsMonitor> list = new SocketMonitor().GetMoniotrInfo(port);
-                        Assert.Contains(list, s => s._AIP == "127.0.0.1" && s._APort == port && s._BIP == "127.0.0.1" && s._BPort == clientPort);
+                        string xml = new Panel().Post("/ClientBackup/ServerMonitor.aspx", "ty=" + BackupTests.Ty("admin:knight:" + port));
+                        Assert.Contains("<Status>true</Status>", xml);
+                        Assert.Contains("<AIP>127.0.0.1</AIP><APort>" + port + "</APort><BIP>127.0.0.1</BIP><BPort>" + clientPort + "</BPort>", xml);
                     }
                 }
             }
