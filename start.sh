@@ -11,6 +11,8 @@ export PATH="$ROOT/stubs/bin:$PATH" MONO_IOMAP=all
 PROXY=(env http_proxy="http://127.0.0.1:$PORT" no_proxy="127.0.0.1,localhost")
 WEB="$ROOT/003_CysafenKnightKnightWeb/src"
 INNER="$ROOT/001_CysafenKnightInnerService/src"
+# the vendor's stand-in hosts: one application per host name (nginx's default server passes the Host on)
+VENDOR="download.example:/:$ROOT/stubs/download.example"
 MAIN4="$ROOT/002_CysafenKnightMain4/bin/Debug/net48/Cysafen.Knight.Main4.exe"
 
 build() {
@@ -52,6 +54,20 @@ mkdir -p "$RUN/packages"
 for d in "$ROOT"/stubs/resource-center/*/; do
   n="$(basename "$d")"; rm -f "$RUN/packages/$n.zip"; (cd "$d" && zip -qr "$RUN/packages/$n.zip" .)
 done
+# MariaDB as Windows' service "MySQL" (through the sc stand-in): its data folder and my.ini on first start
+MY="$RUN/mysql"
+if [ ! -d "$MY" ]; then
+  mkdir -p "$MY"
+  printf '%s\n' '[mysqld]' port=3306 bind-address=127.0.0.1 "datadir=$MY/data" "socket=$MY/mysql.sock" \
+    "pid-file=$MY/mysql.pid" "log-error=$MY/error.log" user=root character-set-server=utf8mb4 \
+    old-mode=UTF8_IS_UTF8MB3,NO_NULL_COLLATION_IDS > "$MY/my.ini"  # the old-mode lets MySql.Data 6.9 connect
+  mariadb-install-db --defaults-file="$MY/my.ini" --skip-test-db >"$MY/install.log" 2>&1
+  NEWDB=1
+fi
+sc query MySQL | grep -q RUNNING || sc start MySQL >/dev/null
+for i in $(seq 1 60); do mariadb-admin --socket="$MY/mysql.sock" ping >/dev/null 2>&1 && break; sleep 0.5; done
+# root's password at install (README); the panel's MysqlConfig page saves the connection
+[ -z "$NEWDB" ] || mariadb --socket="$MY/mysql.sock" -e "SET PASSWORD FOR root@localhost = PASSWORD('knight')"
 
 mkdir -p "$RUN/nginx/logs"
 cat > "$RUN/nginx/nginx.conf" <<CONF
@@ -83,7 +99,7 @@ http {
 }
 CONF
 rm -f "$RUN/fastcgi.sock"
-nohup "${PROXY[@]}" fastcgi-mono-server4 --applications="/:$WEB,/InnerService:$INNER" --socket=unix --filename="$RUN/fastcgi.sock" \
+nohup "${PROXY[@]}" fastcgi-mono-server4 --applications="/:$WEB,/InnerService:$INNER,$VENDOR" --socket=unix --filename="$RUN/fastcgi.sock" \
   --logfile="$RUN/fastcgi.log" --loglevels=Standard >"$RUN/fastcgi.out" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
 for i in $(seq 1 60); do [ -S "$RUN/fastcgi.sock" ] && break; sleep 0.5; done
