@@ -121,6 +121,7 @@ namespace Knight.Tests
         {
             using (Panel p = Panel.LoggedIn())
             {
+                p.Get("/SiteManager/SiteList.aspx?type=Apache");  // the site's server, as SiteList's link opens FTPinfo
                 string page = "/SiteManager/FTPinfo.aspx?operType=" + Uri.EscapeDataString("添加") + "&sitename=sample";
                 Assert.Contains("添加成功", Submit(p, page, "txtuser", "knight", "txtpwd", "secret", "txtSize", "50", "btnSet", "添加"));
                 string ini = File.ReadAllText(Path.Combine(Dir, "servu", "ServUDaemon.ini"));

@@ -33,7 +33,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
 
         protected void btnSet_Click(object sender, EventArgs e)
         {
-            WebSiteInfo webInfo = InnerSvrCls.Instance.SiteInfo(WebSvrType.Apache, sitename);
+            WebSiteInfo webInfo = InnerSvrCls.Instance.SiteInfo((WebSvrType)Session["webtype"], sitename);
  
             liTip.Visible=true;
             
