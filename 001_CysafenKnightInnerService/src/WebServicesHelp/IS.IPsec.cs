@@ -95,17 +95,9 @@ namespace Cysafen.Knight.WebServicesHelp
         /// </summary>
         private static string IpsecStatic(string args, out bool ok)
         {
-            ProcessStartInfo psi = new ProcessStartInfo("netsh", "ipsec static " + args);
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.CreateNoWindow = true;
-            using (Process p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                ok = p.ExitCode == 0;
-                return output;
-            }
+            string output;
+            ok = Core.ResourcesCenter.Downloads.Run("netsh", "ipsec static " + args, out output) == 0;
+            return output;
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Threading;
 using Microsoft.VisualBasic.Devices;
 using Microsoft.Win32;
 using Cysafen.Knight.Core;
+using Cysafen.Knight.Core.ResourcesCenter;
 using Cysafen.Knight.Core.Common.Utility.IPsec;
 using Cysafen.Knight.Entity;
 
@@ -30,7 +31,7 @@ namespace Cysafen.Knight.WebServicesHelp
         {
             ArrayList list = new ArrayList();
             string output;
-            SysToolRun("sc", "query state= all", out output);
+            Downloads.Run("sc", "query state= all", out output);
             ServiceInfo info = null;
             foreach (string line in output.Split('\n'))
             {
@@ -60,19 +61,19 @@ namespace Cysafen.Knight.WebServicesHelp
         public bool OsSvrStart(string name)
         {
             string output;
-            return SysToolRun("sc", "start \"" + name + "\"", out output) == 0;
+            return Downloads.Run("sc", "start \"" + name + "\"", out output) == 0;
         }
 
         public bool OsSvrStop(string name)
         {
             string output;
-            return SysToolRun("sc", "stop \"" + name + "\"", out output) == 0;
+            return Downloads.Run("sc", "stop \"" + name + "\"", out output) == 0;
         }
 
         private static string SvrStartType(string name)
         {
             string output;
-            SysToolRun("sc", "qc \"" + name + "\"", out output);
+            Downloads.Run("sc", "qc \"" + name + "\"", out output);
             foreach (string line in output.Split('\n'))
             {
                 if (line.Trim().StartsWith("START_TYPE"))
@@ -307,7 +308,7 @@ namespace Cysafen.Knight.WebServicesHelp
         public bool FirewallEnable()
         {
             string output;
-            SysToolRun("netsh", "firewall show opmode", out output);
+            Downloads.Run("netsh", "firewall show opmode", out output);
             foreach (string line in output.Substring(Math.Max(0, output.IndexOf("(current)"))).Split('\n'))
             {
                 if (line.Trim().StartsWith("Operational mode"))
@@ -321,7 +322,7 @@ namespace Cysafen.Knight.WebServicesHelp
         public bool FirewallConfig(bool enable)
         {
             string output;
-            return SysToolRun("netsh", "firewall set opmode mode=" + (enable ? "ENABLE" : "DISABLE"), out output) == 0;
+            return Downloads.Run("netsh", "firewall set opmode mode=" + (enable ? "ENABLE" : "DISABLE"), out output) == 0;
         }
 
         #endregion
@@ -380,23 +381,6 @@ namespace Cysafen.Knight.WebServicesHelp
             catch (Exception)
             {
                 return "";
-            }
-        }
-
-        /// <summary>
-        /// 运行命令, 返回退出码和输出
-        /// </summary>
-        private static int SysToolRun(string file, string args, out string output)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo(file, args);
-            psi.UseShellExecute = false;
-            psi.CreateNoWindow = true;
-            psi.RedirectStandardOutput = true;
-            using (Process p = Process.Start(psi))
-            {
-                output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return p.ExitCode;
             }
         }
     }

@@ -196,16 +196,7 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         public static int Service(string command, out string output)
         {
-            ProcessStartInfo psi = new ProcessStartInfo("sc", command + " MSSQLSERVER");
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.CreateNoWindow = true;
-            using (Process p = Process.Start(psi))
-            {
-                output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return p.ExitCode;
-            }
+            return ResourcesCenter.Downloads.Run("sc", command + " MSSQLSERVER", out output);
         }
 
         private static bool Run(string dbName, string sql, params object[] args)

@@ -324,11 +324,13 @@ namespace Cysafen.Knight.Core.ResourcesCenter
         {
             ProcessStartInfo psi = new ProcessStartInfo(file, args);
             psi.UseShellExecute = false;
+            psi.CreateNoWindow = true;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
             using (Process p = Process.Start(psi))
             {
-                output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+                var error = p.StandardError.ReadToEndAsync();
+                output = p.StandardOutput.ReadToEnd() + error.Result;
                 p.WaitForExit();
                 return p.ExitCode;
             }
