@@ -18,7 +18,7 @@ MAIN4="$ROOT/002_CysafenKnightMain4/bin/Debug/net48/Cysafen.Knight.Main4.exe"
 build() {
   local stamp="$RUN/.built"
   if [ ! -f "$stamp" ] || [ -n "$(find "$ROOT" -path "$RUN" -prune -o -path "$ROOT/tests" -prune -o \
-       \( -name '*.cs' -o -name '*.csproj' -o -name '*.resx' \) -newer "$stamp" -print -quit)" ]; then
+       \( -name '*.cs' -o -name '*.csproj' -o -name '*.resx' -o -name App.config \) -newer "$stamp" -print -quit)" ]; then
     dotnet build "$ROOT/Knight.sln" -nologo -v q
     touch "$stamp"
   fi
