@@ -27,6 +27,7 @@ build() {
 # the untracked runtime folder, made from the shipped defaults on first start
 mkdir -p "$RUN"
 [ -d "$RUN/config" ] || cp -r "$ROOT/defaults/config" "$RUN/config"
+mkdir -p "$WEB/temp"  # the upload folder of the database pages (uploadify.aspx, MysqlCreate's 附加)
 # the stand-in host's remote desktop settings (Windows' defaults: off, port 3389), in Mono's registry
 TS="/etc/mono/registry/LocalMachine/system/currentcontrolset/control/terminal server"
 if [ ! -f "$TS/values.xml" ]; then

@@ -57,6 +57,7 @@ namespace Knight.Tests
             Panel p = new Panel();
             Assert.Contains("没有权限", p.Soap("DbService", "GetMaxId", ""));
             Assert.Contains("<GetMaxIdResult>", p.Soap("DbService", "GetMaxId", "", "admin", "knight"));
+            Assert.DoesNotContain("<int", p.Get("/InnerService/DbService.asmx/GetMaxId"));  // no HTTP GET around the header
         }
 
         [Fact]

@@ -115,8 +115,9 @@ namespace Knight.Tests
             {
                 try
                 {
-                    Assert.Contains("修改成功", p.PostBack(Setting, "cbxPort=on&txtPort=3316&btnOK=1"));
+                    Assert.Contains("修改成功", p.PostBack(Setting, "cbxPort=on&txtPort=3316&cbxPwd=on&txtPwd1=knight&txtPwd2=knight&btnOK=1"));
                     Assert.Contains("value=\"3316\" name=\"txtPort\"", p.Get(Setting));
+                    Assert.Equal("3316", SqlHelper.getAppSetting("MySqlPort"));
                     new TcpClient("127.0.0.1", 3316).Close();
                 }
                 finally

@@ -121,6 +121,13 @@ namespace Knight.Tests
         }
 
         [Fact]
+        public void FtpUserWithoutServUAnswersFalse()
+        {
+            Assert.Contains("<AddFTPUserResult>false</AddFTPUserResult>", new Panel().Soap("DbService", "AddFTPUser",
+                "<ftpUser>knight</ftpUser><ftpPwd>secret</ftpPwd><DiskQuota>50</DiskQuota><documentroot>/tmp</documentroot>", "admin", "knight"));
+        }
+
+        [Fact]
         public void FailedInstallAnswersFalseAndIsLogged()
         {
             string log = Path.Combine(Root, "003_CysafenKnightKnightWeb", "src", "log-file.txt");

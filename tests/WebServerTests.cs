@@ -139,10 +139,13 @@ namespace Knight.Tests
             string ini = Path.Combine(Dir, "php", "php.ini");
             using (Panel p = Panel.LoggedIn())
             {
-                Assert.Contains("memory_limit = 128M", p.Get("/ServerBuild/PhpSetting.aspx?type=Nginx"));
-                Assert.Contains("保存成功", Submit(p, "/ServerBuild/PhpSetting.aspx?type=Nginx", "txtIni", File.ReadAllText(ini).Replace("128M", "256M"), "btnSave", "保存"));
+                // the text as a browser shows it: the newline after the start tag dropped
+                string shown = WebUtility.HtmlDecode(Regex.Match(p.Get("/ServerBuild/PhpSetting.aspx?type=Nginx"), "<textarea[^>]*>\r?\n([^<]*)</textarea>").Groups[1].Value);
+                Assert.Equal(File.ReadAllText(ini), shown);
+                string edited = shown.Replace("128M", "256M") + ";error_prepend_string = \"<span style='color: #ff0000'>\"\n";
+                Assert.Contains("保存成功", Submit(p, "/ServerBuild/PhpSetting.aspx?type=Nginx", "txtIni", edited, "btnSave", "保存"));
+                Assert.Equal(edited, File.ReadAllText(ini));
             }
-            Assert.Contains("memory_limit = 256M", File.ReadAllText(ini));
         }
 
         [Fact]

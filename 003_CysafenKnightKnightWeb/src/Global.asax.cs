@@ -27,6 +27,7 @@ namespace Cysafen.Knight.KnightWeb
             timer = new Timer(60000);
             timer.Elapsed += time_Elapsed;
             timer.Start();
+            Cysafen.Knight.Core.KnightTimer.Start();
         }
 
 

@@ -62,10 +62,16 @@ namespace Cysafen.Knight.WebServicesHelp
         }
 
         /// <summary>
-        /// 改 my.ini 的 port, 服务在运行时重启它
+        /// 改 my.ini 的 port, 服务在运行时重启它; 保存的连接用旧端口时一并改
         /// </summary>
         public bool MySqlListenPortSetting(int port)
         {
+            MySqlDBInfo info = MysqlHelper.GetDBInfo;
+            if (info.Port == MySqlListenPort())
+            {
+                info.Port = port;
+                MysqlHelper.SetDBInfo(info);
+            }
             string ini = Core.Database.MySql.ServiceFile(true);
             File.WriteAllText(ini, Regex.Replace(File.ReadAllText(ini), @"(?m)^(\s*port\s*=\s*)\d+", "${1}" + port));
             return !MySQLState() || (DatabaseStatus(DatabaseType.MySql, false) && DatabaseStatus(DatabaseType.MySql, true));

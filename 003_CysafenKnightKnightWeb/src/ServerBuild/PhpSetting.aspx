@@ -29,6 +29,12 @@
         File.WriteAllText(ini, txtIni.Text);
         litMsg.Text = "保存成功";
     }
+
+    // Mono 在 textarea 开始标记后的换行之后写缩进, 浏览器只去掉换行: 页面不缩进地输出, 显示的 php.ini 才能原样保存
+    protected override void Render(HtmlTextWriter writer)
+    {
+        base.Render(new HtmlTextWriter(writer.InnerWriter, ""));
+    }
 </script>
 <!DOCTYPE html>
 <html>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
-using System.Text;
 using System.Xml;
 using Cysafen.Knight.Entity;
 
@@ -36,8 +35,8 @@ namespace Cysafen.Knight.Core.Database
         private static bool AutoDbCrtMsSql(string siteName, string dbName, string dbUser, string dbPwd)
         {
             bool ok = instance.DataBaseCrt(dbName, 10, instance.DataBasePath(), 3)
-                && Run("master", string.Format("CREATE LOGIN {0} WITH PASSWORD = {1}, DEFAULT_DATABASE = {2}, CHECK_POLICY = OFF",
-                    Name(dbUser), Text(dbPwd), Name(dbName)))
+                && Build("master", "N'CREATE LOGIN ' + QUOTENAME(@user) + N' WITH PASSWORD = ' + " + Text("@pwd") + " + N', DEFAULT_DATABASE = ' + QUOTENAME(@db) + N', CHECK_POLICY = OFF'",
+                    "@user", dbUser, "@pwd", dbPwd, "@db", dbName)
                 && Run(dbName, string.Format("CREATE USER {0} FOR LOGIN {0}; EXEC sp_addrolemember N'db_owner', @user", Name(dbUser)), "@user", dbUser);
             return ok && xmlDoc.CreXmlDoc(DatabaseType.MsSql, dbName, dbUser, dbPwd, siteName);
         }
@@ -57,9 +56,9 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         public override bool DataBaseCrt(string dbName, int dbSize, string dbPath, int dbLogSize)
         {
-            return Run("master", string.Format("CREATE DATABASE {0} ON PRIMARY (NAME = {1}, FILENAME = {2}, SIZE = {3}MB) LOG ON (NAME = {4}, FILENAME = {5}, SIZE = {6}MB)",
-                Name(dbName), Text(dbName), Text(Path.Combine(dbPath, dbName + ".mdf")), dbSize,
-                Text(dbName + "_log"), Text(Path.Combine(dbPath, dbName + "_log.ldf")), dbLogSize));
+            return Build("master", "N'CREATE DATABASE ' + QUOTENAME(@db) + N' ON PRIMARY (NAME = ' + " + Text("@db") + " + N', FILENAME = ' + " + Text("@mdf") +
+                " + N', SIZE = " + dbSize + "MB) LOG ON (NAME = ' + " + Text("@log") + " + N', FILENAME = ' + " + Text("@ldf") + " + N', SIZE = " + dbLogSize + "MB)'",
+                "@db", dbName, "@mdf", Path.Combine(dbPath, dbName + ".mdf"), "@log", dbName + "_log", "@ldf", Path.Combine(dbPath, dbName + "_log.ldf"));
         }
 
         /// <summary>
@@ -69,20 +68,17 @@ namespace Cysafen.Knight.Core.Database
         {
             try
             {
-                StringBuilder sql = new StringBuilder();
-                if (dbName != dbOldName)
-                {
-                    sql.AppendFormat("ALTER DATABASE {0} MODIFY NAME = {1};", Name(dbOldName), Name(dbName));
-                }
-                foreach (DataRow file in SqlHelper.Exec("master", "SELECT name, type, size / 128 AS mb FROM sys.master_files WHERE database_id = DB_ID(@db) AND file_id IN (1, 2)", "@db", dbOldName).Rows)
+                DataTable files = SqlHelper.Exec("master", "SELECT name, type, size / 128 AS mb FROM sys.master_files WHERE database_id = DB_ID(@db) AND file_id IN (1, 2)", "@db", dbOldName);
+                bool ok = dbName == dbOldName || Run("master", string.Format("ALTER DATABASE {0} MODIFY NAME = {1}", Name(dbOldName), Name(dbName)));
+                foreach (DataRow file in files.Rows)
                 {
                     int size = Convert.ToInt32(file["type"]) == 0 ? dbSize : dbLogSize;
-                    if (size > Convert.ToInt32(file["mb"]))
+                    if (ok && size > Convert.ToInt32(file["mb"]))
                     {
-                        sql.AppendFormat("ALTER DATABASE {0} MODIFY FILE (NAME = {1}, SIZE = {2}MB);", Name(dbName), Text((string)file["name"]), size);
+                        ok = Build("master", "N'ALTER DATABASE ' + QUOTENAME(@db) + N' MODIFY FILE (NAME = ' + " + Text("@file") + " + N', SIZE = " + size + "MB)'", "@db", dbName, "@file", file["name"]);
                     }
                 }
-                return sql.Length == 0 || Run("master", sql.ToString());
+                return ok;
             }
             catch (Exception ex)
             {
@@ -121,7 +117,8 @@ namespace Cysafen.Knight.Core.Database
                 string ldf = Path.Combine(dir, Path.GetFileName(log));
                 File.Copy(file, mdf);
                 File.Copy(log, ldf);
-                return Run("master", string.Format("CREATE DATABASE {0} ON (FILENAME = {1}), (FILENAME = {2}) FOR ATTACH", Name(dbName), Text(mdf), Text(ldf)));
+                return Build("master", "N'CREATE DATABASE ' + QUOTENAME(@db) + N' ON (FILENAME = ' + " + Text("@mdf") + " + N'), (FILENAME = ' + " + Text("@ldf") + " + N') FOR ATTACH'",
+                    "@db", dbName, "@mdf", mdf, "@ldf", ldf);
             }
             catch (Exception ex)
             {
@@ -178,7 +175,7 @@ namespace Cysafen.Knight.Core.Database
         /// </summary>
         public override bool ModifyDBPassword(string userName, string password)
         {
-            if (!Run("master", string.Format("ALTER LOGIN {0} WITH PASSWORD = {1}", Name(userName), Text(password))))
+            if (!Build("master", "N'ALTER LOGIN ' + QUOTENAME(@user) + N' WITH PASSWORD = ' + " + Text("@pwd"), "@user", userName, "@pwd", password))
             {
                 return false;
             }
@@ -219,10 +216,16 @@ namespace Cysafen.Knight.Core.Database
             return "[" + name.Replace("]", "]]") + "]";
         }
 
-        // SQL 不能参数化的文字 (文件名, 密码): N'...'
-        private static string Text(string text)
+        // 由服务器拼成语句再执行: expr 是 T-SQL 的字符串表达式, 值都是参数, 名称由 QUOTENAME 引起, 文字由 Text 引起
+        private static bool Build(string dbName, string expr, params object[] args)
         {
-            return "N'" + text.Replace("'", "''") + "'";
+            return Run(dbName, "DECLARE @sql nvarchar(max) = " + expr + "; EXEC sp_executesql @sql", args);
+        }
+
+        // SQL 不能参数化的文字 (文件名, 密码): 把参数 param 的值引起为 N'...' 的 T-SQL 表达式
+        private static string Text(string param)
+        {
+            return "N'N''' + REPLACE(" + param + ", N'''', N'''''') + N''''";
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Cysafen.Knight.Core.Database
         }
 
         /// <summary>
-        /// MySQL 不能改库名: 建新库, 把表移过去, 删除旧库
+        /// MySQL 不能改库名: 建新库, 把表移过去, 删除旧库; 旧库上授予用户的权限改到新库
         /// </summary>
         public override bool DataBaseEdt(string dbName, string dbOldName, int dbSize, string dbPath, int dbLogSize)
         {
@@ -49,6 +49,8 @@ namespace Cysafen.Knight.Core.Database
                     MysqlHelper.Exec(null, "RENAME TABLE " + Name(dbOldName) + "." + table + " TO " + Name(dbName) + "." + table);
                 }
                 MysqlHelper.Exec(null, "DROP DATABASE " + Name(dbOldName));
+                MysqlHelper.Exec(null, "UPDATE mysql.db SET Db = @p0 WHERE Db IN (@p1, @p2)", Pattern(dbName), Pattern(dbOldName), dbOldName);
+                MysqlHelper.Exec(null, "FLUSH PRIVILEGES");
             });
         }
 
@@ -136,8 +138,7 @@ namespace Cysafen.Knight.Core.Database
             {
                 MysqlHelper.Exec(null, "CREATE DATABASE " + Name(dbName));
                 MysqlHelper.Exec(null, "CREATE USER " + Account(dbUser, "%") + " IDENTIFIED BY @p0", dbPwd);
-                // GRANT 的库名中 _ 与 % 是通配符
-                MysqlHelper.Exec(null, "GRANT ALL PRIVILEGES ON " + Name(dbName.Replace("_", "\\_").Replace("%", "\\%")) + ".* TO " + Account(dbUser, "%"));
+                MysqlHelper.Exec(null, "GRANT ALL PRIVILEGES ON " + Name(Pattern(dbName)) + ".* TO " + Account(dbUser, "%"));
             }) && xmlDoc.CreXmlDoc(DatabaseType.MySql, dbName, dbUser, dbPwd, siteName);
         }
 
@@ -226,6 +227,14 @@ namespace Cysafen.Knight.Core.Database
         private static string Name(string name)
         {
             return "`" + name.Replace("`", "``") + "`";
+        }
+
+        /// <summary>
+        /// 授权中的库名: _ 与 % 是通配符, 前加 \ 只指这一个库
+        /// </summary>
+        private static string Pattern(string name)
+        {
+            return name.Replace("_", "\\_").Replace("%", "\\%");
         }
 
         /// <summary>

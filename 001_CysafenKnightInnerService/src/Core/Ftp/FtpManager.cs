@@ -35,10 +35,14 @@ namespace Cysafen.Knight.Core.Ftp
         }
 
         /// <summary>
-        /// 添加帐号: 密码为两个随机字母加上它们与密码的 MD5, 主目录可读写, 磁盘配额 diskQuota MB; 帐号已有则 false
+        /// 添加帐号: 密码为两个随机字母加上它们与密码的 MD5, 主目录可读写, 磁盘配额 diskQuota MB; 没有 Serv-U 或帐号已有则 false
         /// </summary>
         public bool AddFTPUser(string ftpUser, string ftpPwd, int diskQuota, string documentRoot)
         {
+            if (InstallPath == "")
+            {
+                return false;
+            }
             List<string> lines = new List<string>(File.ReadAllLines(IniPath));
             string section = "[USER=" + ftpUser + "|1]";
             if (lines.Contains(section))
