@@ -82,18 +82,20 @@ namespace Knight.Tests
             }
         }
 
-        /// <summary>Posts back the page at path with its hidden fields and the given fields (name=value&amp;...).</summary>
+        /// <summary>Posts back the page at path as a browser would: its text and hidden fields, under the given fields (name=value&amp;...).</summary>
         public string PostBack(string path, string fields)
         {
             string page = Get(path);
             StringBuilder form = new StringBuilder(fields);
-            foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*name=\"(__[A-Z]+)\"[^>]*value=\"([^\"]*)\""))
+            foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"(text|hidden)\"[^>]*>"))
             {
-                if (("&" + fields).Contains("&" + m.Groups[1].Value + "="))
+                string name = Regex.Match(m.Value, " name=\"([^\"]*)\"").Groups[1].Value;
+                if (("&" + fields).Contains("&" + name + "="))
                 {
                     continue;  // given by the caller, e.g. __EVENTTARGET of a LinkButton
                 }
-                form.Append("&").Append(m.Groups[1].Value).Append("=").Append(Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
+                string value = WebUtility.HtmlDecode(Regex.Match(m.Value, " value=\"([^\"]*)\"").Groups[1].Value);
+                form.Append("&").Append(Uri.EscapeDataString(name)).Append("=").Append(Uri.EscapeDataString(value));
             }
             return Post(path, form.ToString());
         }

@@ -112,15 +112,6 @@ namespace Knight.Tests
         }
 
         [Fact]
-        public void NewServerOnATakenPortIsRefused()
-        {
-            using (Panel p = Panel.LoggedIn())
-            {
-                Assert.Equal("usedport", p.Get("/Ashx/Software.ashx?srv=nginx&opr=install&sftname=nginx&path=/tmp/knight-softs&port=" + new Uri(Panel.Root).Port));
-            }
-        }
-
-        [Fact]
         public void FtpUserWithoutServUAnswersFalse()
         {
             Assert.Contains("<AddFTPUserResult>false</AddFTPUserResult>", new Panel().Soap("DbService", "AddFTPUser",

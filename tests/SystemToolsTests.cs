@@ -16,7 +16,7 @@ namespace Knight.Tests
     public class SystemToolsTests
     {
         private const string Tools = "/Ashx/SystemTools.ashx?opr=";
-        // a state-only service of the sc stand-in; "MySQL" once its my.ini exists
+        // the service the test stops and starts: MySQL, whose mariadbd the sc stand-in really stops and starts
         private const string StopStartService = "MySQL";
 
         private static string ServiceState(Panel p, string name)

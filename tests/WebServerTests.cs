@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -38,32 +34,6 @@ namespace Knight.Tests
             }
         }
 
-        /// <summary>ty of the backup client for an account (as in BackupTests: README's public key)</summary>
-        private static string Ty(string account)
-        {
-            using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
-            {
-                rsa.FromXmlString("<RSAKeyValue><Modulus>powZFXM/EMU5XU0rs8Pv4LBn6NAgz0KUX3FEh4dGpCErfy2A7NUJ1DY6yUEStAEaAJCT7VcGGPBCZFkWDvRoBE/bL5nhI7sylSpHMuOU8pgIgETjqi9aWiIhjjAg8N0bQVDqdf0xuxoWUy5hWI4SZpq4pDSKYAOAMZ+TXftcTPs=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
-                string block = Convert.ToBase64String(rsa.Encrypt(Encoding.UTF8.GetBytes(account), false));
-                return Uri.EscapeDataString(Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(block))));
-            }
-        }
-
-        /// <summary>Posts the page's form as a browser would: its text and hidden fields, with the given fields over them.</summary>
-        private static string Submit(Panel p, string path, params string[] fields)
-        {
-            Dictionary<string, string> form = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(p.Get(path), "<input[^>]*type=\"(text|hidden)\"[^>]*>"))
-            {
-                form[Regex.Match(m.Value, " name=\"([^\"]*)\"").Groups[1].Value] = WebUtility.HtmlDecode(Regex.Match(m.Value, " value=\"([^\"]*)\"").Groups[1].Value);
-            }
-            for (int i = 0; i < fields.Length; i += 2)
-            {
-                form[fields[i]] = fields[i + 1];
-            }
-            return p.Post(path, string.Join("&", form.Select(f => f.Key + "=" + Uri.EscapeDataString(f.Value))));
-        }
-
         [Fact]
         public void IisSettingShowsDefaultDocumentsAndSavesAChangedList()
         {
@@ -73,7 +43,7 @@ namespace Knight.Tests
                 using (Panel p = Panel.LoggedIn())
                 {
                     Assert.Contains("<option value=\"iisstart.htm\">", p.Get("/ServerBuild/IisSetting.aspx"));
-                    Assert.Contains("修改成功", Submit(p, "/ServerBuild/IisSetting.aspx", "hiddenDefDoc", "index.php default.aspx", "btnSet", "保存"));
+                    Assert.Contains("修改成功", p.PostBack("/ServerBuild/IisSetting.aspx", "hiddenDefDoc=" + Uri.EscapeDataString("index.php default.aspx") + "&btnSet=1"));
                     string page = p.Get("/ServerBuild/IisSetting.aspx");
                     Assert.Contains("<option value=\"index.php\">", page);
                     Assert.DoesNotContain("iisstart.htm", page);
@@ -90,8 +60,8 @@ namespace Knight.Tests
         {
             using (Panel p = Panel.LoggedIn())
             {
-                Assert.Contains("端口被占用", Submit(p, "/ServerBuild/Nginx.aspx", "txtPort", new Uri(Panel.Root).Port.ToString(), "hiddenDefDoc", "index.html", "btnSet", "保存"));
-                Assert.Contains("修改成功", Submit(p, "/ServerBuild/Nginx.aspx", "txtPort", "52282", "hiddenDefDoc", "index.html index.php", "btnSet", "保存"));
+                Assert.Contains("端口被占用", p.PostBack("/ServerBuild/Nginx.aspx", "txtPort=" + new Uri(Panel.Root).Port + "&hiddenDefDoc=index.html&btnSet=1"));
+                Assert.Contains("修改成功", p.PostBack("/ServerBuild/Nginx.aspx", "txtPort=52282&hiddenDefDoc=" + Uri.EscapeDataString("index.html index.php") + "&btnSet=1"));
                 Assert.Contains("Welcome to nginx", new WebClient { Proxy = null }.DownloadString("http://127.0.0.1:52282/"));
                 Assert.Contains("value=\"52282\"", p.Get("/ServerBuild/Nginx.aspx"));
             }
@@ -106,7 +76,7 @@ namespace Knight.Tests
                 using (Panel p = Panel.LoggedIn())
                 {
                     Assert.Contains("Default Web Site", p.Get("/SiteManager/SiteList.aspx?type=IIS"));
-                    Submit(p, "/SiteManager/View.aspx?opertype=set&sitename=Default+Web+Site", "txtDomain", "www.knight.example", "btnSet", "保存");
+                    p.PostBack("/SiteManager/View.aspx?opertype=set&sitename=Default+Web+Site", "txtDomain=www.knight.example&btnSet=1");
                     Assert.Contains("<td>localhost www.knight.example</td>", p.Get("/SiteManager/SiteList.aspx"));
                 }
             }
@@ -123,13 +93,13 @@ namespace Knight.Tests
             {
                 p.Get("/SiteManager/SiteList.aspx?type=Apache");  // the site's server, as SiteList's link opens FTPinfo
                 string page = "/SiteManager/FTPinfo.aspx?operType=" + Uri.EscapeDataString("添加") + "&sitename=sample";
-                Assert.Contains("添加成功", Submit(p, page, "txtuser", "knight", "txtpwd", "secret", "txtSize", "50", "btnSet", "添加"));
+                Assert.Contains("添加成功", p.PostBack(page, "txtuser=knight&txtpwd=secret&txtSize=50&btnSet=1"));
                 string ini = File.ReadAllText(Path.Combine(Dir, "servu", "ServUDaemon.ini"));
                 Assert.Contains("User1=knight|1|0", ini);
                 Assert.Contains("[USER=knight|1]", ini);
                 Assert.Contains("HomeDir=" + Path.Combine(Dir, "apache", "htdocs"), ini);
                 Assert.Contains("DiskQuota=1|52428800|0", ini);
-                Assert.Contains("添加失败", Submit(p, page, "txtuser", "knight", "txtpwd", "other", "txtSize", "50", "btnSet", "添加"));
+                Assert.Contains("添加失败", p.PostBack(page, "txtuser=knight&txtpwd=other&txtSize=50&btnSet=1"));
             }
         }
 
@@ -143,7 +113,7 @@ namespace Knight.Tests
                 string shown = WebUtility.HtmlDecode(Regex.Match(p.Get("/ServerBuild/PhpSetting.aspx?type=Nginx"), "<textarea[^>]*>\r?\n([^<]*)</textarea>").Groups[1].Value);
                 Assert.Equal(File.ReadAllText(ini), shown);
                 string edited = shown.Replace("128M", "256M") + ";error_prepend_string = \"<span style='color: #ff0000'>\"\n";
-                Assert.Contains("保存成功", Submit(p, "/ServerBuild/PhpSetting.aspx?type=Nginx", "txtIni", edited, "btnSave", "保存"));
+                Assert.Contains("保存成功", p.PostBack("/ServerBuild/PhpSetting.aspx?type=Nginx", "txtIni=" + Uri.EscapeDataString(edited) + "&btnSave=1"));
                 Assert.Equal(edited, File.ReadAllText(ini));
             }
         }
@@ -151,7 +121,7 @@ namespace Knight.Tests
         [Fact]
         public void SiteMonitorListsTheSitesOfEachServer()
         {
-            string xml = new Panel().Post("/ClientBackup/SiteMonitor.aspx", "ty=" + Ty("admin:knight"));
+            string xml = new Panel().Post("/ClientBackup/SiteMonitor.aspx", "ty=" + BackupTests.Ty("admin:knight"));
             Assert.Contains("<Status>true</Status>", xml);
             Assert.Equal(3, Regex.Matches(xml, "<SiteServer>").Count);
         }

@@ -1,12 +1,6 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Data;
-using System.Diagnostics;
 using System.Text.RegularExpressions;
-using Cysafen.Knight.Core;
 using Cysafen.Knight.Core.Common.Utility.IPsec;
-using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.WebServicesHelp
 {
@@ -22,12 +16,18 @@ namespace Cysafen.Knight.WebServicesHelp
             string output = IpsecStatic("show filterlist name=" + list + " level=verbose", out ok);
             List<IpsecFilter> filters = new List<IpsecFilter>();
             int start = output.IndexOf("Filter(s)");
-            if (!ok || start < 0) return filters;
+            if (!ok || start < 0)
+            {
+                return filters;
+            }
             IpsecFilter f = null;
             foreach (string line in output.Substring(start).Split('\n'))
             {
                 int i = line.IndexOf(':');
-                if (i < 0) continue;
+                if (i < 0)
+                {
+                    continue;
+                }
                 string value = line.Substring(i + 1).Trim();
                 switch (line.Substring(0, i).Trim())
                 {

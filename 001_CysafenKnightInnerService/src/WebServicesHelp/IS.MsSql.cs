@@ -1,12 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using Cysafen.Knight.Core;
-using Cysafen.Knight.Core.Database;
-using Cysafen.Knight.Core.Common.Utility.IPsec;
-using Cysafen.Knight.Entity;
-
 namespace Cysafen.Knight.WebServicesHelp
 {
     public partial class IS
@@ -16,8 +7,7 @@ namespace Cysafen.Knight.WebServicesHelp
         /// </summary>
         public bool MsSQLExist()
         {
-            string output;
-            return MsSql.Service("query", out output) == 0 && output.Contains("SERVICE_NAME");
+            return ScQuery("MSSQLSERVER", "SERVICE_NAME");
         }
 
         /// <summary>
@@ -25,8 +15,7 @@ namespace Cysafen.Knight.WebServicesHelp
         /// </summary>
         public bool MsSQLState()
         {
-            string output;
-            return MsSql.Service("query", out output) == 0 && output.Contains("RUNNING");
+            return ScQuery("MSSQLSERVER", "RUNNING");
         }
     }
 }

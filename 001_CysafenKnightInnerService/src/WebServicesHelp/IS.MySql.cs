@@ -1,12 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text.RegularExpressions;
 using Cysafen.Knight.Core;
-using Cysafen.Knight.Core.Common.Utility.IPsec;
 using Cysafen.Knight.Core.Database;
+using Cysafen.Knight.Core.ResourcesCenter;
 using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.WebServicesHelp
@@ -16,14 +13,23 @@ namespace Cysafen.Knight.WebServicesHelp
         /// <summary>
         /// 有服务 MySQL
         /// </summary>
-        public bool MySQLExist() { return Core.Database.MySql.Sc("query MySQL").Contains("SERVICE_NAME"); }
+        public bool MySQLExist()
+        {
+            return ScQuery("MySQL", "SERVICE_NAME");
+        }
 
-        public bool MySQLState() { return Core.Database.MySql.Sc("query MySQL").Contains("RUNNING"); }
+        public bool MySQLState()
+        {
+            return ScQuery("MySQL", "RUNNING");
+        }
 
         /// <summary>
         /// 还没有保存 MySQL 的连接设置
         /// </summary>
-        public bool MySQLConfigureExist() { return string.IsNullOrEmpty(MysqlHelper.GetDBInfo.Server); }
+        public bool MySQLConfigureExist()
+        {
+            return string.IsNullOrEmpty(MysqlHelper.GetDBInfo.Server);
+        }
 
         /// <summary>
         /// 能连上时保存连接设置 (并初始化服务器的存储过程)
@@ -47,11 +53,14 @@ namespace Cysafen.Knight.WebServicesHelp
         public string MySqlVer()
         {
             string output;
-            Core.Database.MySql.Run(Core.Database.MySql.ServiceFile(false), "--version", out output);
+            Downloads.Run(Core.Database.MySql.ServiceFile(false), "--version", out output);
             return Regex.Match(output, @"Ver\s+(\S+)").Groups[1].Value;
         }
 
-        public string MySqlPath() { return Core.Database.MySql.InstallPath(); }
+        public string MySqlPath()
+        {
+            return Core.Database.MySql.InstallPath();
+        }
 
         /// <summary>
         /// my.ini 的 port
@@ -95,13 +104,44 @@ namespace Cysafen.Knight.WebServicesHelp
             return true;
         }
 
-        public DataSet Databases(DatabaseType type) { return DataBaseController.GetInstance(type).Databases(); }
-        public bool DataBaseCrt(DatabaseType type, string dbName, int dbSize, string dbPath, int dbLogSize) { return DataBaseController.GetInstance(type).DataBaseCrt(dbName, dbSize, dbPath, dbLogSize); }
-        public bool DataBaseBak(DatabaseType type, string dbName, string path, bool flag) { return DataBaseController.GetInstance(type).DataBaseBak(dbName, path, flag); }
-        public bool DataBaseRecover(DatabaseType type, string dbName, string file) { return DataBaseController.GetInstance(type).DataBaseRecover(dbName, file); }
-        public bool DataBaseAttach(DatabaseType type, string a, string b) { return DataBaseController.GetInstance(type).DataBaseAttach(a, b); }
-        public string DataBasePath(DatabaseType type) { return DataBaseController.GetInstance(type).DataBasePath(); }
-        public bool ExecNonQuery(DatabaseType type, string sql) { return DataBaseController.GetInstance(type).ExecNonQuery(sql); }
-        public bool DatabaseStatus(DatabaseType type, bool start) { return DataBaseController.GetInstance(type).DatabaseStatus(start); }
+        public DataSet Databases(DatabaseType type)
+        {
+            return DataBaseController.GetInstance(type).Databases();
+        }
+
+        public bool DataBaseCrt(DatabaseType type, string dbName, int dbSize, string dbPath, int dbLogSize)
+        {
+            return DataBaseController.GetInstance(type).DataBaseCrt(dbName, dbSize, dbPath, dbLogSize);
+        }
+
+        public bool DataBaseBak(DatabaseType type, string dbName, string path, bool flag)
+        {
+            return DataBaseController.GetInstance(type).DataBaseBak(dbName, path, flag);
+        }
+
+        public bool DataBaseRecover(DatabaseType type, string dbName, string file)
+        {
+            return DataBaseController.GetInstance(type).DataBaseRecover(dbName, file);
+        }
+
+        public bool DataBaseAttach(DatabaseType type, string a, string b)
+        {
+            return DataBaseController.GetInstance(type).DataBaseAttach(a, b);
+        }
+
+        public string DataBasePath(DatabaseType type)
+        {
+            return DataBaseController.GetInstance(type).DataBasePath();
+        }
+
+        public bool ExecNonQuery(DatabaseType type, string sql)
+        {
+            return DataBaseController.GetInstance(type).ExecNonQuery(sql);
+        }
+
+        public bool DatabaseStatus(DatabaseType type, bool start)
+        {
+            return DataBaseController.GetInstance(type).DatabaseStatus(start);
+        }
     }
 }

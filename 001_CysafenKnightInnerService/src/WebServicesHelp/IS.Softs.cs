@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.IO;
 using System.Net;
@@ -31,8 +30,7 @@ namespace Cysafen.Knight.WebServicesHelp
                 }
             }
             XmlElement soft = InstalledSoft(KnightConfig.Load(), type, SoftSvrTypes[(int)type].ToLower());
-            string output;
-            return soft != null && Downloads.Run("sc", "query \"" + soft.GetAttribute("Service") + "\"", out output) == 0;
+            return soft != null && ScQuery(soft.GetAttribute("Service"), "SERVICE_NAME");
         }
 
         /// <summary>

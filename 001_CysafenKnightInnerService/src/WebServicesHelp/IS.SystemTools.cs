@@ -1,18 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Net.NetworkInformation;
-using System.Text;
 using System.Threading;
 using Microsoft.VisualBasic.Devices;
 using Microsoft.Win32;
-using Cysafen.Knight.Core;
 using Cysafen.Knight.Core.ResourcesCenter;
-using Cysafen.Knight.Core.Common.Utility.IPsec;
 using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.WebServicesHelp
@@ -61,28 +57,52 @@ namespace Cysafen.Knight.WebServicesHelp
         public bool OsSvrStart(string name)
         {
             string output;
-            return Downloads.Run("sc", "start \"" + name + "\"", out output) == 0;
+            return Downloads.Sc("start", name, out output) == 0;
         }
 
         public bool OsSvrStop(string name)
         {
             string output;
-            return Downloads.Run("sc", "stop \"" + name + "\"", out output) == 0;
+            return Downloads.Sc("stop", name, out output) == 0;
+        }
+
+        /// <summary>
+        /// 服务 service 存在 (sc query) 且其状态含 mark: SERVICE_NAME 为存在, RUNNING 为在运行
+        /// </summary>
+        private static bool ScQuery(string service, string mark)
+        {
+            string output;
+            return Downloads.Sc("query", service, out output) == 0 && output.Contains(mark);
         }
 
         private static string SvrStartType(string name)
         {
             string output;
-            Downloads.Run("sc", "qc \"" + name + "\"", out output);
+            Downloads.Sc("qc", name, out output);
             foreach (string line in output.Split('\n'))
             {
                 if (line.Trim().StartsWith("START_TYPE"))
                 {
-                    if (line.Contains("AUTO_START")) return "Automatic";
-                    if (line.Contains("DEMAND_START")) return "Manual";
-                    if (line.Contains("DISABLED")) return "Disabled";
-                    if (line.Contains("BOOT_START")) return "Boot";
-                    if (line.Contains("SYSTEM_START")) return "System";
+                    if (line.Contains("AUTO_START"))
+                    {
+                        return "Automatic";
+                    }
+                    if (line.Contains("DEMAND_START"))
+                    {
+                        return "Manual";
+                    }
+                    if (line.Contains("DISABLED"))
+                    {
+                        return "Disabled";
+                    }
+                    if (line.Contains("BOOT_START"))
+                    {
+                        return "Boot";
+                    }
+                    if (line.Contains("SYSTEM_START"))
+                    {
+                        return "System";
+                    }
                 }
             }
             return "";
@@ -183,26 +203,61 @@ namespace Cysafen.Knight.WebServicesHelp
         private static PerformanceCounter cpuCounter, diskReadCounter, diskWriteCounter;
         private static long netSent, netRecv;
 
-        /// <summary>CPU 使用率 (%)</summary>
-        public string CpuUsage() { return MonitorRecord("cpu"); }
+        /// <summary>
+        /// CPU 使用率 (%)
+        /// </summary>
+        public string CpuUsage()
+        {
+            return MonitorRecord("cpu");
+        }
 
-        /// <summary>物理内存使用率 (%)</summary>
-        public string PhyMemoryRecord() { return MonitorRecord("memory"); }
+        /// <summary>
+        /// 物理内存使用率 (%)
+        /// </summary>
+        public string PhyMemoryRecord()
+        {
+            return MonitorRecord("memory");
+        }
 
-        /// <summary>虚拟内存使用率 (%)</summary>
-        public string VirtualMemoryRecord() { return MonitorRecord("virtualmemory"); }
+        /// <summary>
+        /// 虚拟内存使用率 (%)
+        /// </summary>
+        public string VirtualMemoryRecord()
+        {
+            return MonitorRecord("virtualmemory");
+        }
 
-        /// <summary>磁盘读 (KB/s)</summary>
-        public string DiskReadRecord() { return MonitorRecord("diskread"); }
+        /// <summary>
+        /// 磁盘读 (KB/s)
+        /// </summary>
+        public string DiskReadRecord()
+        {
+            return MonitorRecord("diskread");
+        }
 
-        /// <summary>磁盘写 (KB/s)</summary>
-        public string DiskWriteRecord() { return MonitorRecord("diskwrite"); }
+        /// <summary>
+        /// 磁盘写 (KB/s)
+        /// </summary>
+        public string DiskWriteRecord()
+        {
+            return MonitorRecord("diskwrite");
+        }
 
-        /// <summary>网络发送 (KB/s)</summary>
-        public string NetSentRecord() { return MonitorRecord("netsend"); }
+        /// <summary>
+        /// 网络发送 (KB/s)
+        /// </summary>
+        public string NetSentRecord()
+        {
+            return MonitorRecord("netsend");
+        }
 
-        /// <summary>网络接收 (KB/s)</summary>
-        public string NetRecvRecord() { return MonitorRecord("netrecv"); }
+        /// <summary>
+        /// 网络接收 (KB/s)
+        /// </summary>
+        public string NetRecvRecord()
+        {
+            return MonitorRecord("netrecv");
+        }
 
         /// <summary>
         /// 最近一分钟的采样, 逗号分隔

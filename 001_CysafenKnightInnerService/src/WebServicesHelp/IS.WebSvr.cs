@@ -73,21 +73,19 @@ namespace Cysafen.Knight.WebServicesHelp
 
         public bool WebSvrStatus(WebSvrType type)
         {
-            string output;
-            Sc("query", type, out output);
-            return output.Contains("RUNNING");
+            return ScQuery(Service(type), "RUNNING");
         }
 
         public bool WebSvrStart(WebSvrType type)
         {
             string output;
-            return Sc("start", type, out output);
+            return Downloads.Sc("start", Service(type), out output) == 0;
         }
 
         public bool WebSvrStop(WebSvrType type)
         {
             string output;
-            return Sc("stop", type, out output);
+            return Downloads.Sc("stop", Service(type), out output) == 0;
         }
 
         public bool WebSvrRestart(WebSvrType type)
@@ -327,8 +325,7 @@ namespace Cysafen.Knight.WebServicesHelp
 
         public bool FtpExist()
         {
-            string output;
-            return Downloads.Run("sc", "query Serv-U", out output) == 0;
+            return ScQuery("Serv-U", "SERVICE_NAME");
         }
 
         public string FtpVer()
@@ -362,12 +359,11 @@ namespace Cysafen.Knight.WebServicesHelp
         }
 
         /// <summary>
-        /// sc 命令作用于服务器的服务 (IIS: W3SVC)
+        /// 服务器的服务 (IIS: W3SVC)
         /// </summary>
-        private static bool Sc(string cmd, WebSvrType type, out string output)
+        private static string Service(WebSvrType type)
         {
-            string service = type == WebSvrType.IIS ? "W3SVC" : Soft(type, ServerName(type)).GetAttribute("Service");
-            return Downloads.Run("sc", cmd + " \"" + service + "\"", out output) == 0;
+            return type == WebSvrType.IIS ? "W3SVC" : Soft(type, ServerName(type)).GetAttribute("Service");
         }
 
         private static string ConfPath(WebSvrType type)

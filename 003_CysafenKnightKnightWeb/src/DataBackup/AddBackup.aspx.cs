@@ -29,7 +29,10 @@ namespace Cysafen.Knight.KnightWeb.DataBackup
              {
                  drDbType.Items.Add("MySQL");
              }
-             if (drDbType.Items.Count > 0) drDbType_SelectedIndexChanged(drDbType, e);
+             if (drDbType.Items.Count > 0)
+             {
+                 drDbType_SelectedIndexChanged(drDbType, e);
+             }
             }
         }
 

@@ -1,36 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" %>
-<%@ Import Namespace="System.Collections.Generic" %>
-<%@ Import Namespace="Cysafen.Knight.Core" %>
-<%@ Import Namespace="Cysafen.Knight.Entity" %>
-<%@ Import Namespace="Cysafen.Knight.KnightWeb" %>
-<script runat="server">
-    // 所选服务器 (?type=IIS|Apache|Nginx, 否则上次所选, 起初 IIS) 的站点; 所选的记在 Session["webtype"], View 等页读它
-    protected WebSvrType type;
-
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        type = Request.QueryString["type"] != null ? (WebSvrType)Enum.Parse(typeof(WebSvrType), Request.QueryString["type"], true)
-            : Session["webtype"] != null ? (WebSvrType)Session["webtype"] : WebSvrType.IIS;
-        Session["webtype"] = type;
-        if (!InnerSvrCls.Instance.WebSvrExist(type))
-        {
-            litMsg.Text = type + " 未安装";
-            return;
-        }
-        List<WebSiteInfo> sites = new List<WebSiteInfo>();
-        foreach (string name in InnerSvrCls.Instance.Sites(type))
-        {
-            sites.Add(InnerSvrCls.Instance.SiteInfo(type, name));
-        }
-        rptSites.DataSource = sites;
-        rptSites.DataBind();
-    }
-
-    protected string Q(object name)
-    {
-        return HttpUtility.UrlEncode((string)name);
-    }
-</script>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SiteList.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.SiteManager.SiteList" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">

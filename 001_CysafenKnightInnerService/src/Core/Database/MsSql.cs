@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
-using System.Xml;
 using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core.Database
@@ -13,7 +10,11 @@ namespace Cysafen.Knight.Core.Database
     /// </summary>
     public class MsSql : DataBaseController
     {
-        public static readonly MsSql instance = new MsSql(); private MsSql() { }
+        public static readonly MsSql instance = new MsSql();
+
+        private MsSql()
+        {
+        }
 
         public static bool AutoDbCrt(DatabaseType type, string siteName, string dbName, string dbUser, string dbPwd)
         {
@@ -167,7 +168,7 @@ namespace Cysafen.Knight.Core.Database
         public override bool DatabaseStatus(bool start)
         {
             string output;
-            return Service(start ? "start" : "stop", out output) == 0;
+            return ResourcesCenter.Downloads.Sc(start ? "start" : "stop", "MSSQLSERVER", out output) == 0;
         }
 
         /// <summary>
@@ -186,14 +187,6 @@ namespace Cysafen.Knight.Core.Database
                 SqlHelper.SetDBInfo(info);
             }
             return true;
-        }
-
-        /// <summary>
-        /// sc command MSSQLSERVER: 返回退出码, output 为 sc 的输出
-        /// </summary>
-        public static int Service(string command, out string output)
-        {
-            return ResourcesCenter.Downloads.Run("sc", command + " MSSQLSERVER", out output);
         }
 
         private static bool Run(string dbName, string sql, params object[] args)

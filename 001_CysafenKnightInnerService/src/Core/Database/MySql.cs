@@ -1,9 +1,8 @@
 using System;
-using System.Collections;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
+using Cysafen.Knight.Core.ResourcesCenter;
 using Cysafen.Knight.Entity;
 using MySql.Data.MySqlClient;
 
@@ -11,8 +10,12 @@ namespace Cysafen.Knight.Core.Database
 {
     public class MySql : DataBaseController
     {
-        public static readonly MySql instance = new MySql(); private MySql() { }
+        public static readonly MySql instance = new MySql();
         private static readonly log4net.ILog log = Log.GetInstance(typeof(MySql));
+
+        private MySql()
+        {
+        }
 
         public bool ExistUser(string userName)
         {
@@ -60,11 +63,16 @@ namespace Cysafen.Knight.Core.Database
         public override bool DataBaseBak(string dbName, string path, bool flag)
         {
             MySqlDBInfo info = MysqlHelper.GetDBInfo;
-            string output;
+            string output = "";
             string file = Path.Combine(path, dbName + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".sql");
             string args = string.Format("--host=\"{0}\" --port={1} --user=\"{2}\" --routines --result-file=\"{3}\" \"{4}\"",
                 info.Server, info.Port, info.UserName, file, dbName);
-            return Try(() => Directory.CreateDirectory(path)) && Run(Path.Combine(InstallPath(), "bin", "mysqldump"), args, out output, info.Password) == 0;
+            if (!Try(() => Directory.CreateDirectory(path)) || Downloads.Run(Path.Combine(InstallPath(), "bin", "mysqldump"), args, out output, info.Password) != 0)
+            {
+                log.Error("mysqldump " + args + ": " + output);
+                return false;
+            }
+            return true;
         }
 
         /// <summary>
@@ -110,7 +118,7 @@ namespace Cysafen.Knight.Core.Database
         public override bool DatabaseStatus(bool start)
         {
             string output;
-            return Run("sc", (start ? "start" : "stop") + " MySQL", out output) == 0;
+            return Downloads.Sc(start ? "start" : "stop", "MySQL", out output) == 0;
         }
 
         public override bool ModifyDBPassword(string userName, string password)
@@ -143,21 +151,11 @@ namespace Cysafen.Knight.Core.Database
         }
 
         /// <summary>
-        /// sc (服务控制管理器) 的输出
-        /// </summary>
-        internal static string Sc(string args)
-        {
-            string output;
-            Run("sc", args, out output);
-            return output;
-        }
-
-        /// <summary>
         /// 服务 MySQL 的程序 (ini 为 false) 或其 --defaults-file (my.ini)
         /// </summary>
         internal static string ServiceFile(bool ini)
         {
-            string bin = Regex.Match(Sc("qc MySQL"), @"BINARY_PATH_NAME\s*:\s*(.*)").Groups[1].Value;
+            string bin = Downloads.BinaryPath("MySQL");
             Match m = Regex.Match(bin, (ini ? "--defaults-file=" : "^") + @"(?:""([^""]+)""|(\S+))");
             return m.Groups[1].Value + m.Groups[2].Value;
         }
@@ -168,35 +166,6 @@ namespace Cysafen.Knight.Core.Database
         internal static string InstallPath()
         {
             return Path.GetDirectoryName(Path.GetDirectoryName(ServiceFile(false)));
-        }
-
-        /// <summary>
-        /// 运行程序, 返回退出码; pwd 经 MYSQL_PWD 交给 MySQL 的客户端程序
-        /// </summary>
-        internal static int Run(string file, string args, out string output, string pwd = null)
-        {
-            ProcessStartInfo psi = new ProcessStartInfo(file, args)
-            {
-                UseShellExecute = false,
-                CreateNoWindow = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            if (pwd != null)
-            {
-                psi.EnvironmentVariables["MYSQL_PWD"] = pwd;
-            }
-            using (Process p = Process.Start(psi))
-            {
-                var error = p.StandardError.ReadToEndAsync();
-                output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0)
-                {
-                    log.Error(file + " " + args + ": " + output + error.Result);
-                }
-                return p.ExitCode;
-            }
         }
 
         private static void Script(string dbName, string file)

@@ -1,14 +1,16 @@
-using System;
 using System.Collections;
 using System.Data;
 using System.IO;
-using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core.Database
 {
     public class MysqlManager
     {
-        public static readonly MysqlManager Instance = new MysqlManager(); private MysqlManager() { }
+        public static readonly MysqlManager Instance = new MysqlManager();
+
+        private MysqlManager()
+        {
+        }
 
         /// <summary>
         /// 库 dbName 下的表名

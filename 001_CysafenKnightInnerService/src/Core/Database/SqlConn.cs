@@ -1,8 +1,5 @@
 using System;
-using System.Collections;
-using System.Data;
 using System.Data.SqlClient;
-using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core.Database
 {

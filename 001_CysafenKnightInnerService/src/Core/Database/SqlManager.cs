@@ -1,10 +1,8 @@
 using System;
-using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Text.RegularExpressions;
-using Cysafen.Knight.Entity;
 
 namespace Cysafen.Knight.Core.Database
 {
@@ -13,7 +11,13 @@ namespace Cysafen.Knight.Core.Database
     /// </summary>
     public class SqlManager
     {
-        public static string DBName { get; set; } public static readonly SqlManager Instance = new SqlManager(); private SqlManager() { }
+        public static readonly SqlManager Instance = new SqlManager();
+
+        private SqlManager()
+        {
+        }
+
+        public static string DBName { get; set; }
 
         public DataTable GetDataTable(string safeSql)
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.RegularExpressions;
 using Cysafen.Knight.Core.ResourcesCenter;
 
 namespace Cysafen.Knight.Core.Ftp
@@ -22,10 +21,8 @@ namespace Cysafen.Knight.Core.Ftp
         {
             get
             {
-                string output;
-                Downloads.Run("sc", "qc Serv-U", out output);
-                Match m = Regex.Match(output, @"BINARY_PATH_NAME\s*:\s*(.+)");
-                return m.Success ? Path.GetDirectoryName(m.Groups[1].Value.Trim().Trim('"')) : "";
+                string bin = Downloads.BinaryPath("Serv-U");
+                return bin == "" ? "" : Path.GetDirectoryName(bin.Trim('"'));
             }
         }
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
 using Cysafen.Knight.Core.Database;
@@ -318,15 +319,19 @@ namespace Cysafen.Knight.Core.ResourcesCenter
         }
 
         /// <summary>
-        /// 运行命令, 返回退出码和输出
+        /// 运行命令, 返回退出码和输出; pwd 经 MYSQL_PWD 交给 MySQL 的客户端程序
         /// </summary>
-        public static int Run(string file, string args, out string output)
+        public static int Run(string file, string args, out string output, string pwd = null)
         {
             ProcessStartInfo psi = new ProcessStartInfo(file, args);
             psi.UseShellExecute = false;
             psi.CreateNoWindow = true;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
+            if (pwd != null)
+            {
+                psi.EnvironmentVariables["MYSQL_PWD"] = pwd;
+            }
             using (Process p = Process.Start(psi))
             {
                 var error = p.StandardError.ReadToEndAsync();
@@ -334,6 +339,24 @@ namespace Cysafen.Knight.Core.ResourcesCenter
                 p.WaitForExit();
                 return p.ExitCode;
             }
+        }
+
+        /// <summary>
+        /// sc (服务控制管理器) 的命令 command 作用于服务 service: 返回退出码, output 为 sc 的输出
+        /// </summary>
+        public static int Sc(string command, string service, out string output)
+        {
+            return Run("sc", command + " \"" + service + "\"", out output);
+        }
+
+        /// <summary>
+        /// 服务 service 的 BINARY_PATH_NAME (sc qc), 没有此服务则为空
+        /// </summary>
+        public static string BinaryPath(string service)
+        {
+            string output;
+            Sc("qc", service, out output);
+            return Regex.Match(output, @"BINARY_PATH_NAME\s*:\s*(.*)").Groups[1].Value.Trim();
         }
 
         /// <summary>
