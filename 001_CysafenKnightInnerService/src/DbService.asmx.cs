@@ -175,6 +175,10 @@ namespace Cysafen.Knight.InnerService
             {
                 return false;
             }
+            if (type == DatabaseType.MySql)
+            {
+                return Core.Database.MySql.instance.ExecSqlFile(dbName, file);
+            }
             SqlManager.DBName = dbName;
             return (SqlManager.Instance.ExecSqlStr(file) == -1) ? false : true;
         }
@@ -390,7 +394,7 @@ namespace Cysafen.Knight.InnerService
         public bool ModifyDBPassword(DatabaseType type, string userName, string password)
         {
             var state = DataBaseController.GetInstance(type).ModifyDBPassword(userName, password);
-            if ("root".Equals(userName))
+            if (state && type == DatabaseType.MySql && "root".Equals(userName))
             {
                 new KnightConfig().UpdateConfigDBUserName("MySQL", userName, password);
             }

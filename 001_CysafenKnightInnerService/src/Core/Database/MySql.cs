@@ -102,6 +102,14 @@ namespace Cysafen.Knight.Core.Database
             });
         }
 
+        /// <summary>
+        /// 在库 dbName 上执行 sql 文件
+        /// </summary>
+        public bool ExecSqlFile(string dbName, string file)
+        {
+            return Try(() => Script(dbName, file));
+        }
+
         public override string DataBasePath()
         {
             return MysqlManager.Instance.getDbPath();

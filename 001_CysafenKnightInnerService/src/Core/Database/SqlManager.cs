@@ -17,7 +17,11 @@ namespace Cysafen.Knight.Core.Database
         {
         }
 
-        public static string DBName { get; set; }
+        /// <summary>
+        /// 本线程 (本次请求) 所用的库名
+        /// </summary>
+        [ThreadStatic]
+        public static string DBName;
 
         public DataTable GetDataTable(string safeSql)
         {
