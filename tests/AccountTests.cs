@@ -18,6 +18,7 @@ namespace Knight.Tests
             {
                 Assert.Contains("Welcome.aspx", p.Get("/Index.aspx"));
                 Assert.Contains("hello", p.Get("/DatabaseManager/Tips.aspx?tips=hello"));
+                Assert.Contains("<p>a &lt; b</p>", p.Get("/DatabaseManager/Tips.aspx?tips=a%20%3C%20b"));
                 Assert.Contains("非正常操作", p.Get("/DatabaseManager/Tips.aspx"));
             }
         }

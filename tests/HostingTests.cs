@@ -5,10 +5,12 @@ namespace Knight.Tests
 {
     public class HostingTests
     {
-        [Fact]
-        public void PageWithoutSessionRedirectsToLogin()
+        [Theory]
+        [InlineData("/DatabaseManager/Tips.aspx?tips=hello")]
+        [InlineData("/Ashx/SystemTools.ashx?opr=services&start=0&limit=10")]
+        public void PageWithoutSessionRedirectsToLogin(string path)
         {
-            using (HttpWebResponse resp = new Panel().Send("/DatabaseManager/Tips.aspx?tips=hello"))
+            using (HttpWebResponse resp = new Panel().Send(path))
             {
                 Assert.Equal(HttpStatusCode.Found, resp.StatusCode);
                 Assert.EndsWith("/Login.aspx", resp.Headers["Location"]);

@@ -71,6 +71,7 @@ namespace Knight.Tests
             using (HttpWebResponse resp = p.Send("/DatabaseManager/MysqlIndex.aspx"))
             {
                 Assert.Contains("MysqlConfig.aspx", WebUtility.UrlDecode(resp.Headers["Location"]));
+                Assert.Contains("<a href='MysqlConfig.aspx'>链接</a>", p.Get(new Uri(resp.ResponseUri, resp.Headers["Location"]).PathAndQuery));
             }
         }
 
@@ -79,6 +80,7 @@ namespace Knight.Tests
         {
             using (Panel p = Panel.LoggedIn())
             {
+                Assert.Contains("大小输入不正确", p.PostBack(Create, "txtDBName=" + _Db + "&txtDBSize=&txtDBLogSize=3&btnCreate=1"));
                 Assert.Contains("创建数据库成功", p.PostBack(Create, "txtDBName=" + _Db + "&txtDBSize=10&txtDBLogSize=3&btnCreate=1"));
                 string index = p.Get("/DatabaseManager/MysqlIndex.aspx");
                 string target = Regex.Match(index, @"__doPostBack\(&#39;([^&]+)&#39;,&#39;&#39;\)"">" + _Db + "<").Groups[1].Value;
@@ -103,6 +105,10 @@ namespace Knight.Tests
                 {
                     Assert.Equal(HttpStatusCode.OK, resp.StatusCode);
                 }
+                using (HttpWebResponse resp = p.Send("/temp/" + Path.GetFileName(file)))
+                {
+                    Assert.Equal(HttpStatusCode.Forbidden, resp.StatusCode);  // the upload folder is not served
+                }
                 Assert.Contains("附加数据成功", p.PostBack(Create, "txtAddtionalName=" + _Db + "_a&btnAdditional=1"));
                 Assert.Equal(new object[] { "t1" }, MysqlManager.Instance.getTableList(_Db + "_a").ToArray());
             }
@@ -124,12 +130,15 @@ namespace Knight.Tests
                 {
                     Assert.Contains("修改成功", p.PostBack(Setting, "cbxPort=on&txtPort=3306&btnOK=1"));
                 }
+                Assert.Contains("修改失败", p.PostBack(Setting, "cbxPort=on&txtPort=abc&btnOK=1"));
             }
         }
 
         [Fact]
         public void SettingChangesRootsPasswordAndTheSavedOne()
         {
+            Assert.False(new DB().ModifyDBPassword(DatabaseType.MsSql, "root", "knight2"));  // no SQL Server: the saved MySQL password stays
+            Assert.Equal("knight", SqlHelper.getAppSetting("MySqlPwd"));
             using (Panel p = Panel.LoggedIn())
             {
                 try
@@ -174,7 +183,10 @@ namespace Knight.Tests
                 Assert.Contains("<AutoDbCrtResult>true</AutoDbCrtResult>", p.Soap("DbService", "AutoDbCrt", crt, "admin", "knight"));
                 Assert.Contains("<GetDbInfoResult>true</GetDbInfoResult>", p.Soap("DbService", "GetDbInfo", "<type>MySql</type><SiteName>" + _Db + "</SiteName>", "admin", "knight"));
                 Assert.Contains("<AutoDbCrtResult>false</AutoDbCrtResult>", p.Soap("DbService", "AutoDbCrt", crt, "admin", "knight"));
-                _Is.ExecNonQuery(DatabaseType.MySql, "CREATE TABLE `" + _Db + "`.t1 (id INT)");
+                string sql = Path.GetTempFileName();
+                File.WriteAllText(sql, "CREATE TABLE t1 (id INT);");
+                Assert.Contains("<ExecSqlFileResult>true</ExecSqlFileResult>", p.Soap("DbService", "ExecSqlFile", "<type>MySql</type><dbName>" + _Db + "</dbName><file>" + sql + "</file>", "admin", "knight"));
+                File.Delete(sql);
                 Assert.Contains(">t1</anyType>", p.Soap("DbService", "getTableList", "<dbName>" + _Db + "</dbName>", "admin", "knight"));
                 string users = p.Soap("DbService", "GetDbUser", "<dbName>" + _Db + "</dbName>", "admin", "knight");
                 Assert.Contains(">" + _Db + "</anyType>", users);

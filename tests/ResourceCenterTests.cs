@@ -100,6 +100,7 @@ namespace Knight.Tests
                     Assert.Contains("RUNNING", Sc("query nginx"));
                     Assert.Contains("Welcome to nginx", new WebClient { Proxy = null }.DownloadString("http://127.0.0.1:52270/"));
                     Assert.True(File.Exists(Path.Combine(dir, "php", "php.ini")));
+                    Assert.Contains("btnZendInstall", p.Get("/ServerBuild/NginxInstall.aspx"));  // with nginx and PHP, Zend can be installed
                 }
                 finally
                 {

@@ -77,7 +77,7 @@ namespace Knight.Tests
             using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key))
             {
                 k.SetValue("DisplayName", "KnightTestSoft");
-                k.SetValue("Publisher", "Knight");
+                k.SetValue("Publisher", "Knight's");
                 k.SetValue("DisplayVersion", "1.2.3");
                 k.SetValue("InstallDate", "20240102");
             }
@@ -85,7 +85,7 @@ namespace Knight.Tests
             {
                 using (Panel p = Panel.LoggedIn())
                 {
-                    Assert.Contains("['KnightTestSoft','Knight','1.2.3','2024-01-02", p.Get(Tools + "softwares"));
+                    Assert.Contains("['KnightTestSoft','Knight\\u0027s','1.2.3','2024-01-02", p.Get(Tools + "softwares"));  // as a string the page's eval reads
                 }
             }
             finally
@@ -191,9 +191,9 @@ namespace Knight.Tests
         }
 
         [Fact]
-        public void ClientServerMonitorWithoutAccountAnswersNoStatus()
+        public void ClientServerMonitorWithoutAccountAnswersFalse()
         {
-            Assert.Equal("<ServerMonitor></ServerMonitor>", new Panel().Post("/ClientBackup/ServerMonitor.aspx", "ty="));
+            Assert.Equal("<ServerMonitor><Status>false</Status><Desc>Error</Desc></ServerMonitor>", new Panel().Post("/ClientBackup/ServerMonitor.aspx", "ty="));
         }
     }
 }

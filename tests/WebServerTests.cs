@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Web.Script.Serialization;
 using Xunit;
 
 namespace Knight.Tests
@@ -76,7 +79,9 @@ namespace Knight.Tests
                 using (Panel p = Panel.LoggedIn())
                 {
                     Assert.Contains("Default Web Site", p.Get("/SiteManager/SiteList.aspx?type=IIS"));
-                    p.PostBack("/SiteManager/View.aspx?opertype=set&sitename=Default+Web+Site", "txtDomain=www.knight.example&btnSet=1");
+                    const string view = "/SiteManager/View.aspx?opertype=set&sitename=Default+Web+Site";
+                    Assert.Contains("name=\"lbDefDoc\"", p.PostBack(view, "btnDown.x=1&btnDown.y=1"));  // no document selected: nothing moves
+                    p.PostBack(view, "txtDomain=www.knight.example&btnSet=1");
                     Assert.Contains("<td>localhost www.knight.example</td>", p.Get("/SiteManager/SiteList.aspx"));
                 }
             }
@@ -115,6 +120,18 @@ namespace Knight.Tests
                 string edited = shown.Replace("128M", "256M") + ";error_prepend_string = \"<span style='color: #ff0000'>\"\n";
                 Assert.Contains("保存成功", p.PostBack("/ServerBuild/PhpSetting.aspx?type=Nginx", "txtIni=" + Uri.EscapeDataString(edited) + "&btnSave=1"));
                 Assert.Equal(edited, File.ReadAllText(ini));
+            }
+        }
+
+        [Fact]
+        public void FolderTreeListsSubfolders()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "knight-tree");
+            Directory.CreateDirectory(Path.Combine(dir, "say \"hi\""));
+            using (Panel p = Panel.LoggedIn())
+            {
+                object[] nodes = (object[])new JavaScriptSerializer().DeserializeObject(p.Get("/SiteManager/Default.aspx?path=" + Uri.EscapeDataString(dir)));
+                Assert.Equal("say \"hi\"", ((Dictionary<string, object>)nodes.Single())["text"]);
             }
         }
 

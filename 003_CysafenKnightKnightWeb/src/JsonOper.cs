@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Web;
 using Cysafen.Knight.Entity;
 using System.Collections;
 
@@ -22,13 +23,13 @@ public class JsonOper
                 sb.Append("{\"");
                 sb.Append("id");
                 sb.Append("\":\"");
-                sb.Append(arr[i].Id.Replace("\\","\\\\"));
+                sb.Append(HttpUtility.JavaScriptStringEncode(arr[i].Id));
                 sb.Append("\"");
                 sb.Append(",");
                 sb.Append("\"");
                 sb.Append("text");
                 sb.Append("\":\"");
-                sb.Append(arr[i].Text.Replace("\\","\\\\"));
+                sb.Append(HttpUtility.JavaScriptStringEncode(arr[i].Text));
                 sb.Append("\",\"leaf\":");
                 sb.Append("false");
                 sb.Append("}");

@@ -21,7 +21,7 @@ namespace Cysafen.Knight.KnightWeb
             if (context.Handler is IRequiresSessionState ||
                 context.Handler is IReadOnlySessionState)
             {
-                string path = context.Request.Path.ToLower();
+                string path = context.Request.FilePath.ToLower();
                 path = path.StartsWith("/") ? path : "/" + path;
                 path = path.Substring(path.LastIndexOf("/") + 1);
 

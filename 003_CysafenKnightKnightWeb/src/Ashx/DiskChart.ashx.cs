@@ -1,4 +1,5 @@
 using System.Web;
+using System.Web.SessionState;
 using Cysafen.Knight.Core;
 using Cysafen.Knight.InnerService;
 
@@ -7,7 +8,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
     /// <summary>
     /// Summary description for DiskChart
     /// </summary>
-    public class DiskChart : IHttpHandler
+    public class DiskChart : IHttpHandler, IRequiresSessionState
     {
 
         public void ProcessRequest(HttpContext context)

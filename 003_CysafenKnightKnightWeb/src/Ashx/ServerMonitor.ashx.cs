@@ -1,12 +1,13 @@
 using System;
 using System.Web;
+using System.Web.SessionState;
 using Cysafen.Knight.InnerService;
 namespace Cysafen.Knight.KnightWeb.Ashx
 {
     /// <summary>
     /// Summary description for ServerMonitor
     /// </summary>
-    public class ServerMonitor : IHttpHandler
+    public class ServerMonitor : IHttpHandler, IRequiresSessionState
     {
         public void ProcessRequest(HttpContext context)
         {

@@ -1,11 +1,12 @@
 using System;
 using System.Web;
+using System.Web.SessionState;
 using Cysafen.Knight.Core;
 using Cysafen.Knight.InnerService;
 
 namespace Cysafen.Knight.KnightWeb.Ashx
 {
-    public class Software : IHttpHandler
+    public class Software : IHttpHandler, IRequiresSessionState
     {
         HttpRequest request;
         HttpResponse response;

@@ -3,13 +3,14 @@ using System.Collections;
 using System.Linq;
 using System.Text;
 using System.Web;
+using System.Web.SessionState;
 using Cysafen.Knight.Entity;
 using ProcessInfo = Cysafen.Knight.Entity.ProcessInfo;
 using Cysafen.Knight.InnerService;
 
 namespace Cysafen.Knight.KnightWeb.Ashx
 {
-    public class SystemTools : IHttpHandler
+    public class SystemTools : IHttpHandler, IRequiresSessionState
     {
         HttpRequest request;
         HttpResponse response;
@@ -79,7 +80,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
             {
                 ServiceInfo model = (ServiceInfo)iSubList[i];
                 sb.Append("{");
-                sb.AppendFormat("'ServiceName':'{0}','DisplayName':'{1}','StartType':'{2}','State':'{3}'", model.ServiceName, model.DisplayName, model.StartType, model.State.ToString().ToLower());
+                sb.AppendFormat("'ServiceName':'{0}','DisplayName':'{1}','StartType':'{2}','State':'{3}'", HttpUtility.JavaScriptStringEncode(model.ServiceName), HttpUtility.JavaScriptStringEncode(model.DisplayName), HttpUtility.JavaScriptStringEncode(model.StartType), model.State.ToString().ToLower());
                 if (i < iSubList.Count - 1)
                 {
                     sb.Append("},");
@@ -104,7 +105,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
                 InnerSvrCls.Instance.OsSvrStop(str);
                 log4net.ILog log = log4net.LogManager.GetLogger(typeof(SystemTools));
                 log4net.Config.XmlConfigurator.Configure();
-                log.Info(string.Format("关闭计算机服务{0}", arrSrv));
+                log.Info(string.Format("关闭计算机服务{0}", str));
                 log.Logger.Repository.Shutdown();
             }
         }
@@ -120,7 +121,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
                 InnerSvrCls.Instance.OsSvrStart(str);
                 log4net.ILog log = log4net.LogManager.GetLogger(typeof(SystemTools));
                 log4net.Config.XmlConfigurator.Configure();
-                log.Info(string.Format("启动计算机服务{0}", arrSrv));
+                log.Info(string.Format("启动计算机服务{0}", str));
                 log.Logger.Repository.Shutdown();
             }
         }
@@ -157,7 +158,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
             {
                 ProcessInfo model = (ProcessInfo)iSubList[i];
                 sb.Append("{");
-                sb.AppendFormat("'PID':'{0}','ProcessName':'{1}','MemoryUsed':'{2}','StartTime':'{3}','Description':'{4}'", model.PID, model.ProcessName, model.MemoryUsed, model.StartTime, model.Description);
+                sb.AppendFormat("'PID':'{0}','ProcessName':'{1}','MemoryUsed':'{2}','StartTime':'{3}','Description':'{4}'", model.PID, HttpUtility.JavaScriptStringEncode(model.ProcessName), model.MemoryUsed, model.StartTime, HttpUtility.JavaScriptStringEncode(model.Description));
                 if (i < iSubList.Count - 1)
                 {
                     sb.Append("},");
@@ -182,7 +183,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
                 InnerSvrCls.Instance.ProcKill(System.Convert.ToInt32(str));
                 log4net.ILog log = log4net.LogManager.GetLogger(typeof(SystemTools));
                 log4net.Config.XmlConfigurator.Configure();
-                log.Info(string.Format("关闭计算机进程{0}", arrPid));
+                log.Info(string.Format("关闭计算机进程{0}", str));
                 log.Logger.Repository.Shutdown();
             }
         }
@@ -242,7 +243,7 @@ namespace Cysafen.Knight.KnightWeb.Ashx
             {
                 SoftwareInfo model = (SoftwareInfo)list[i];
                 sb.Append("[");
-                sb.AppendFormat("'{0}','{1}','{2}','{3}','{4}'", model.DisplayName, model.Publisher, model.Version, model.InstallDate.ToString("yyyy-MM-dd hh:mm:ss"), model.Comments);
+                sb.AppendFormat("'{0}','{1}','{2}','{3}','{4}'", HttpUtility.JavaScriptStringEncode(model.DisplayName), HttpUtility.JavaScriptStringEncode(model.Publisher), HttpUtility.JavaScriptStringEncode(model.Version), model.InstallDate.ToString("yyyy-MM-dd HH:mm:ss"), HttpUtility.JavaScriptStringEncode(model.Comments));
                 if (i < list.Count - 1)
                 {
                     sb.Append("],");

@@ -25,7 +25,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
 
             XmlElement element_Status = xmlDoc.CreateElement("Status");
 
-            Response.Charset = "uft-8";
+            Response.Charset = "utf-8";
             Response.ContentType = "text/xml";
 
             string uid = Request.Form["ty"];
@@ -39,13 +39,13 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
             else {
                 string ts = Decipher.RsaDecrypt(Encoding.UTF8.GetString(Convert.FromBase64String(Server.UrlDecode(uid))));
                 string[] vs = ts.Split(':');
-                if (vs == null || vs.Length == 0) {
+                if (vs == null || vs.Length < 2) {
                     IsLogin = false;
                 }
                 else {
                     username = vs[0];
                     userpwd = vs[1];
-                    moniortype = vs[2];
+                    moniortype = vs.Length > 2 ? vs[2] : null;
                     if (GetUser(username, userpwd)) {
                         IsLogin = true;
                     } else {
@@ -58,16 +58,20 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                             rootNode.AppendChild(element_Status);
                             if (!string.IsNullOrEmpty(moniortype)) {
                                 moniortype = moniortype.Trim();
-                                string[] Mts=moniortype.Split(' ');
+                                string[] Mts=moniortype.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                                 XmlElement element_ArrayList = xmlDoc.CreateElement("SocketList");
                                 rootNode.AppendChild(element_ArrayList);
                                 for (int i = 0; i < Mts.Length; i++) {
+                                    int port;
+                                    if (!int.TryParse(Mts[i], out port)) {
+                                        continue;
+                                    }
                                     XmlElement element_SocketInfo = xmlDoc.CreateElement("SocketInfo");
                                     element_ArrayList.AppendChild(element_SocketInfo);
 
                                     //获取数据
                                     SocketMonitor socket = new SocketMonitor();
-                                    IList<SocketsMonitor> list = socket.GetMoniotrInfo(int.Parse(Mts[i]));
+                                    IList<SocketsMonitor> list = socket.GetMoniotrInfo(port);
                                     if (list != null) {
                                         foreach (SocketsMonitor oneModel in list) {
                                             // MonitorList
@@ -116,6 +120,14 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                     }
 
                 }
+            }
+            if (!IsLogin) {
+                element_Status.InnerText = "false";
+                rootNode.AppendChild(element_Status);
+
+                XmlElement element_Desc = xmlDoc.CreateElement("Desc");
+                element_Desc.InnerText = "Error";
+                rootNode.AppendChild(element_Desc);
             }
 
             string rt = xmlDoc.InnerXml.Replace(" ", null).Replace("\n", null).Replace("\r", null);

@@ -37,7 +37,10 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
 
             try
             {
-                BindList();
+                if (!IsPostBack)
+                {
+                    BindList();
+                }
             }
             catch
             {

@@ -53,8 +53,13 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
         protected void btnCreate_Click(object sender, EventArgs e)
         {
             string dbName = txtDBName.Text;
-            int dbSize = Convert.ToInt32(txtDBSize.Text);
-            int dbLogSize = Convert.ToInt32(txtDBLogSize.Text);
+            int dbSize, dbLogSize;
+            if (!int.TryParse(txtDBSize.Text, out dbSize) || !int.TryParse(txtDBLogSize.Text, out dbLogSize))
+            {
+                lblCreateMsg.ForeColor = System.Drawing.Color.Red;
+                lblCreateMsg.Text = "大小输入不正确";
+                return;
+            }
             string fileP = txtPath.Text;
 
             if (InnerSvrCls.Instance.DataBaseCrt(Core.DatabaseType.MySql, dbName, dbSize, fileP, dbLogSize))

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Tips.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.DatabaseManager.Tips" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Tips.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.DatabaseManager.Tips" ValidateRequest="false" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">

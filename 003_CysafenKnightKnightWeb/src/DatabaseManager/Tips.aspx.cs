@@ -13,7 +13,9 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
         {
             if (Request["tips"] != null)
             {
-                ltTips.Text = Request["tips"];
+                // 提示文字编码后显示; 只有各页给的 MysqlConfig 链接保留为链接
+                string link = "<a href='MysqlConfig.aspx'>链接</a>";
+                ltTips.Text = Server.HtmlEncode(Request["tips"]).Replace(Server.HtmlEncode(link), link);
             }
             else
             {

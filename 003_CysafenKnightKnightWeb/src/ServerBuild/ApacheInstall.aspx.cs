@@ -104,8 +104,9 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
                 return;
             }
 
-            pnlZendInstall.Visible = false;
-            pnlZendUninstall.Visible = false;
+            ltrZendVersion.Text = InnerSvrCls.Instance.ZendVer(WebSvrType.Apache);
+            pnlZendInstall.Visible = ltrZendVersion.Text == "未安装";
+            pnlZendUninstall.Visible = !pnlZendInstall.Visible;
         }
 
     }

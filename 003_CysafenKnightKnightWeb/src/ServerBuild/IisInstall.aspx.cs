@@ -112,8 +112,9 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
                 return;
             }
 
-            this.pnlZendInstall.Visible = false;
-            this.pnlZendUninstall.Visible = false;
+            this.ltrZendVersion.Text = InnerSvrCls.Instance.ZendVer(WebSvrType.IIS);
+            this.pnlZendInstall.Visible = this.ltrZendVersion.Text == "未安装";
+            this.pnlZendUninstall.Visible = !this.pnlZendInstall.Visible;
 
         }
         #endregion

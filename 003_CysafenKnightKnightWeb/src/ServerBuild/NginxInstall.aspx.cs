@@ -118,9 +118,10 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
                 return;
             }
 
-            // With the web server and PHP both present, both accelerator panels are hidden.
-            pnlZendInstall.Visible = false;
-            pnlZendUninstall.Visible = false;
+            // With the web server and PHP both present, the accelerator shows the panel of its state.
+            ltrZendVersion.Text = InnerSvrCls.Instance.ZendVer(WebSvrType.Nginx);
+            pnlZendInstall.Visible = ltrZendVersion.Text == "未安装";
+            pnlZendUninstall.Visible = !pnlZendInstall.Visible;
 
         }
     }

@@ -36,8 +36,8 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
             WebSiteInfo webInfo = InnerSvrCls.Instance.SiteInfo((WebSvrType)Session["webtype"], sitename);
  
             liTip.Visible=true;
-            
-            if (InnerSvrCls.Instance.AddFTPUser(txtuser.Text.Trim(),txtpwd.Text.Trim(),int.Parse(txtSize.Text.Trim()),webInfo.SiteDir))
+            int size;
+            if (webInfo != null && int.TryParse(txtSize.Text.Trim(), out size) && InnerSvrCls.Instance.AddFTPUser(txtuser.Text.Trim(),txtpwd.Text.Trim(),size,webInfo.SiteDir))
             {
                 liTip.Text = HttpUtility.HtmlEncode(opertype) + "成功！";
             }

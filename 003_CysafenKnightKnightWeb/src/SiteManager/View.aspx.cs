@@ -181,14 +181,21 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         {
             string sitename = Request.QueryString["sitename"];
             WebSiteInfo webinfo = InnerSvrCls.Instance.SiteInfo(siteType, sitename);
-            webinfo.BandLimit = Convert.ToInt64(txtMaxWidth.Text.Trim());
-            webinfo.ConnLimit = Convert.ToInt64(txtMaxNum.Text.Trim());
+            long bandLimit, connLimit;
+            int port;
+            if (webinfo == null || !long.TryParse(txtMaxWidth.Text.Trim(), out bandLimit) || !long.TryParse(txtMaxNum.Text.Trim(), out connLimit) || !int.TryParse(txtPort.Text, out port))
+            {
+                litFaile.Visible = true;
+                return;
+            }
+            webinfo.BandLimit = bandLimit;
+            webinfo.ConnLimit = connLimit;
             webinfo.DefDoc = GetDefDoc();
             webinfo.Domain = GetDomain();
             webinfo.IsSingleAppPool = cboIsSingleAppPool.Checked;
             webinfo.Name = txtSiteName.Text.Trim();
             webinfo.NetVer = drlASPver.SelectedValue;
-            webinfo.Port = Convert.ToInt32(txtPort.Text);
+            webinfo.Port = port;
             webinfo.SiteDir = txtSitePath.Text;
             webinfo.SiteLogDir = txtLogPath.Text;
             webinfo.SiteStatus = true;
@@ -215,7 +222,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
 
             string doc = txtdefdoc.Text;
 
-            if (!string.IsNullOrEmpty(doc))
+            if (!string.IsNullOrEmpty(doc) && lbDefDoc.Items.FindByText(doc) == null)
             {
                 GetDefDoc();
                 lbDefDoc.Items.Add(doc);
@@ -235,7 +242,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
 
             string domain = txtDomain.Text;
             
-            if (!string.IsNullOrEmpty(domain))
+            if (!string.IsNullOrEmpty(domain) && lbDomain.Items.FindByText(domain) == null)
             {
                 GetDomain();
                 lbDomain.Items.Add(domain);
@@ -265,7 +272,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         protected void btnDown_Click(object sender, ImageClickEventArgs e)
         {
             int index = lbDefDoc.SelectedIndex;
-            if (index < lbDefDoc.Items.Count - 1)
+            if (index >= 0 && index < lbDefDoc.Items.Count - 1)
             {
                 ListItem li = lbDefDoc.SelectedItem;
                 lbDefDoc.Items.RemoveAt(index);
