@@ -63,6 +63,12 @@ namespace Knight.Tests
             Get<Button[]>(box, "buttons")[0].PerformClick();
         }
 
+        void No(Form box)
+        {
+            shown.Add(Get<string>(box, "msgbox_text"));
+            Get<Button[]>(box, "buttons")[1].PerformClick();
+        }
+
         static Action<Form> Enter(params string[] boxesAndTexts)
         {
             return f =>
@@ -126,8 +132,11 @@ namespace Knight.Tests
             Assert.Equal("黑名单--(已指派)", Get<GroupBox>(window, "grpBlack").Text);
             Assert.True(service.PolicyIsActivated(true));
             Assert.False(service.PolicyIsActivated(false));
+            // the white one, refused at its prompt: the black policy is still shown assigned and can be stopped
+            Run(() => Get<RadioButton>(window, "rdoAppointWhite").PerformClick(), No);
+            Assert.Equal("黑名单--(已指派)", Get<GroupBox>(window, "grpBlack").Text);
             Click("btnNoAppoint", Ok);
-            Assert.Equal(new[] { "黑名单指派成功", "操作成功" }, shown);
+            Assert.Equal(new[] { "黑名单指派成功", "确定你本机的ip在白名单中吗?为了您工作的方便,请添加本地ip白名单", "操作成功" }, shown);
             Assert.Equal("黑名单--(未指派)", Get<GroupBox>(window, "grpBlack").Text);
             Assert.False(service.PolicyIsActivated(true));
         }

@@ -529,9 +529,11 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                 else                                        //不接受添加白名单，则释放指派白名单按键
                 {
                     // Setting Checked to false re-enters this handler through the else branch,
-                    // which also re-enables the radio and resets the white caption.
+                    // which also re-enables the radio and resets the white caption. Checking the white
+                    // radio unchecked the black one; GetBlackInfo shows the black policy's real state.
                     rdoAppointWhite.Checked = false;
                     btnNoAppoint.Text = "不指派";
+                    GetBlackInfo();
                 }
             }
             else
@@ -618,6 +620,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
             // which list the dialog adds to.
             AddPolicy f = new AddPolicy(btnAddWhite.Text);
             f.ShowDialog();
+            f.Dispose();
             // Reloads after the dialog closes whatever its result, picking up any rule it added.
             GetWhiteInfo();
         }
@@ -626,6 +629,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
         {
             AddPolicy f = new AddPolicy(btnAddBlack.Text);
             f.ShowDialog();
+            f.Dispose();
             GetBlackInfo();
         }
 
@@ -661,6 +665,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
             // regardless of result.
             addIPsPolicy f=new addIPsPolicy(btnAddWhiteIPs.Text);
             f.ShowDialog();
+            f.Dispose();
             GetWhiteInfo();
         }
 
@@ -668,6 +673,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
         {
             addIPsPolicy f = new addIPsPolicy(btnAddBlackIPs.Text);
             f.ShowDialog();
+            f.Dispose();
             GetBlackInfo();
         }
         #endregion
