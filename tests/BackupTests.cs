@@ -109,7 +109,7 @@ namespace Knight.Tests
             string refused = new Panel().Post("/ClientBackup/DataBackup1.aspx", "ty=" + Ty("admin:wrong"));
             _Config.DeleteBackup(id);
             Assert.Contains("<Items><BackupID>" + id + "</BackupID><FileName>" + Path.GetFileName(file) + "</FileName>", list);
-            Assert.Equal("<BackupList><Status>false</Status><Desc>Loginiserror.</Desc></BackupList>", refused);
+            Assert.Equal("<BackupList><Status>false</Status><Desc>Login is error .</Desc></BackupList>", refused);
         }
 
         [Fact]

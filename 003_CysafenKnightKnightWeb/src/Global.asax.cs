@@ -114,11 +114,10 @@ namespace Cysafen.Knight.KnightWeb
                     text = reader.ReadToEnd();
                     reader.Close();
                     stream.Close();
-                    File.WriteAllText(_Path + "log-file.txt", "", System.Text.Encoding.Default);
                     text = text.Replace("\r\n", "<br />");
                 }
                 text += "<br />操作系统:" + getOSVersion();
-                string postdata = string.Format("act=LogStatistics&mac={0}&text={1}", getMacAddr(), text);
+                string postdata = string.Format("act=LogStatistics&mac={0}&text={1}", getMacAddr(), HttpUtility.UrlEncode(text));
 
                 byte[] bytes = System.Text.UTF8Encoding.UTF8.GetBytes(postdata.ToString());
                 req.ContentLength = bytes.Length;
@@ -137,6 +136,11 @@ namespace Cysafen.Knight.KnightWeb
                 readerReq.Close();
                 respStream.Close();
                 response.Close();
+                //日志已送出, 才清空
+                if (File.Exists(_Path + "log-file.txt"))
+                {
+                    File.WriteAllText(_Path + "log-file.txt", "", System.Text.Encoding.Default);
+                }
 
                 return true;
             }
@@ -212,10 +216,20 @@ namespace Cysafen.Knight.KnightWeb
                 {
                     system = "Windows Server 2008 R2 or Windows 7";
                 }
+
+                if (vs.Minor == 2)
+                {
+                    system = "Windows Server 2012 or Windows 8";
+                }
+
+                if (vs.Minor == 3)
+                {
+                    system = "Windows Server 2012 R2 or Windows 8.1";
+                }
             }
             else
             {
-                system = "Windows " + vs.Major + vs.Minor;
+                system = "Windows " + vs.Major + "." + vs.Minor;
             }
 
             return system;

@@ -47,9 +47,8 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                 // of producing a failed-login reply.
                 byte[] encPwd = Convert.FromBase64String(Server.UrlDecode(param));
                 string pwd = Decipher.RsaDecrypt(Encoding.UTF8.GetString(encPwd));
-                // Anything after a second colon is ignored, so a password containing ':' is cut
-                // short.
-                string[] userArr = pwd.Split(':');
+                // Split at the first colon only, so a password may contain ':'.
+                string[] userArr = pwd.Split(new char[] { ':' }, 2);
                 if (userArr == null || userArr.Length < 2)
                 {
                     isLogin = false;
@@ -80,8 +79,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                 {
                     XmlElement xnDownloads = xmlDoc.CreateElement("Downloads");
                     xnBackupList.AppendChild(xnDownloads);
-                    // Removing all spaces also removes them from element text, such as file names.
-                    Response.Write(xmlDoc.InnerXml.Replace(" ", null).Replace("\n", null).Replace("\r", null));
+                    Response.Write(xmlDoc.InnerXml.Replace("\n", null).Replace("\r", null));
                     return;
                 }
                 XmlElement xnDownloadsList = xmlDoc.CreateElement("Downloads");
@@ -125,7 +123,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                 xnDesc.InnerText = "Login is error ."; 
                 xnBackupList.AppendChild(xnDesc);
             }
-            Response.Write(xmlDoc.InnerXml.Replace(" ", null).Replace("\n", null).Replace("\r", null));
+            Response.Write(xmlDoc.InnerXml.Replace("\n", null).Replace("\r", null));
         }
 
 

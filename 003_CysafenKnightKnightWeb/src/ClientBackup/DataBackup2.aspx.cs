@@ -31,9 +31,9 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
 
 
             string ts = Common.Decipher.RsaDecrypt(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String( Server.UrlDecode(uid)))).ToString();
-            string[] vs = ts.Split(':');
+            string[] vs = ts.Split(new char[] { ':' }, 2);
 
-            if (vs == null || vs.Length == 0 || string.IsNullOrEmpty(vs[0]) || string.IsNullOrEmpty(vs[1])) {
+            if (vs == null || vs.Length < 2 || string.IsNullOrEmpty(vs[0]) || string.IsNullOrEmpty(vs[1])) {
                 IsLogin = false;
             }
             else {
@@ -53,9 +53,10 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
             }
 
 
-            if (IsLogin) {
-                IList<TimingBackupInfo> list = db.GetBackupInfo(Int32.Parse(ID));
-                if (list != null && list.Count > 0) {
+            int id;
+            if (IsLogin && Int32.TryParse(ID, out id)) {
+                IList<TimingBackupInfo> list = db.GetBackupInfo(id);
+                if (list != null && list.Count > 0 && File.Exists(list[0].Command)) {
                     string sqlpathname = null;
                     foreach (TimingBackupInfo model in list) {
                         sqlpathname = model.Command;

@@ -18,7 +18,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
 
             XmlElement element_Status = xmlDoc.CreateElement("Status");
 
-            Response.Charset = "uft-8";
+            Response.Charset = "utf-8";
 
             Response.ContentType = "text/xml";
 
@@ -30,29 +30,29 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
             if (string.IsNullOrEmpty(uid))
             {
                 IsLogin = false;
-                return;
-            }
-
-
-            string ts = Common.Decipher.RsaDecrypt(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(Server.UrlDecode(uid))));
-            string[] vs = ts.Split(':');
-
-            if (vs == null || vs.Length == 0)
-            {
-                IsLogin = false;
             }
             else
             {
-                username = vs[0];
-                userpwd = vs[1];
+                string ts = Common.Decipher.RsaDecrypt(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(Server.UrlDecode(uid))));
+                string[] vs = ts.Split(new char[] { ':' }, 2);
 
-                if (inner.AdminLogin(username, userpwd))
+                if (vs == null || vs.Length < 2)
                 {
-                    IsLogin = true;
+                    IsLogin = false;
                 }
                 else
                 {
-                    IsLogin = false;
+                    username = vs[0];
+                    userpwd = vs[1];
+
+                    if (inner.AdminLogin(username, userpwd))
+                    {
+                        IsLogin = true;
+                    }
+                    else
+                    {
+                        IsLogin = false;
+                    }
                 }
             }
 
@@ -72,7 +72,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                 element_Desc.InnerText = "Login is error .";
                 rootNode.AppendChild(element_Desc);
             }
-            string rt = xmlDoc.InnerXml.Replace(" ", null).Replace("\n", null).Replace("\r", null);
+            string rt = xmlDoc.InnerXml.Replace("\n", null).Replace("\r", null);
             Response.Write(rt);
         }
 

@@ -47,7 +47,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                         {
                             //保存文件
                             file.SaveAs(Server.MapPath(path + name));
-                            int id = dbmanage.GetMaxId();
+                            int id = info.Id;
                             string UploadTime = System.DateTime.Now.ToString();
                             dbmanage.UpdateUploadTime(id, UploadTime);
                             //修改数据库备份日志
@@ -55,7 +55,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                         }
                         catch
                         {
-                            int id1 = dbmanage.GetMaxId();
+                            int id1 = info.Id;
                             //修改数据库备份日志
                             dbmanage.UpdateState(id1, 1);
                         }

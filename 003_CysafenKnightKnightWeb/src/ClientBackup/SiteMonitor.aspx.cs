@@ -30,7 +30,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
 
             XmlElement element_Status = xmlDoc.CreateElement("Status");
 
-            Response.Charset = "uft-8";
+            Response.Charset = "utf-8";
 
             string uid = Request.Form["ty"];
             bool IsLogin = true;
@@ -41,8 +41,8 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
             }
             else {
                 string ts = Decipher.RsaDecrypt(Encoding.UTF8.GetString(Convert.FromBase64String(Server.UrlDecode(uid))));
-                string[] vs = ts.Split(':');
-                if (vs == null || vs.Length == 0) {
+                string[] vs = ts.Split(new char[] { ':' }, 2);
+                if (vs == null || vs.Length < 2) {
                     IsLogin = false;
                 }
                 else {
@@ -213,7 +213,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                 rootNode.AppendChild(element_Desc);
             }
 
-            string rt = xmlDoc.InnerXml.Replace(" ", null).Replace("\n", null).Replace("\r", null);
+            string rt = xmlDoc.InnerXml.Replace("\n", null).Replace("\r", null);
             Response.Write(rt);
 
         }//load

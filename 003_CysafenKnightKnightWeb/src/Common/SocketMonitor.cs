@@ -26,6 +26,8 @@ namespace Cysafen.Knight.KnightWeb.Common
             pro.StartInfo.RedirectStandardOutput = true;
             pro.Start();
             string str = pro.StandardOutput.ReadToEnd();
+            pro.WaitForExit();
+            pro.Close();
 
             string s3 = str.Replace("\r\n", "|");
             string[] tcpArr = s3.Split('|');

@@ -162,8 +162,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
             //删除临时文件
             try
             {
-                Directory.Delete(tempPath, true);
-                Directory.CreateDirectory(tempPath);
+                File.Delete(path);
             }
             catch 
             { }

@@ -48,8 +48,13 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
         protected void btnCreate_Click(object sender, EventArgs e)
         {
             string dbname = txtDBName.Text;
-            int size = Convert.ToInt32(txtDBSize.Text);
-            int logSize = Convert.ToInt32(txtDBLogSize.Text);
+            int size, logSize;
+            if (!int.TryParse(txtDBSize.Text, out size) || !int.TryParse(txtDBLogSize.Text, out logSize))
+            {
+                lblCreateMsg.ForeColor = System.Drawing.Color.Red;
+                lblCreateMsg.Text = "大小输入不正确";
+                return;
+            }
             string path = txtPath.Text;
 
             if (InnerSvrCls.Instance.DataBaseCrt(DatabaseType.MSSQL, dbname, size, path, logSize))//创建数据库成功
@@ -102,7 +107,7 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
             }
 
             string dbfileName = fileDb.FileName;//数据库文件名
-            string dbname = dbfileName.Substring(0, dbfileName.LastIndexOf('.'));//数据库名 
+            string dbname = Path.GetFileNameWithoutExtension(dbfileName);//数据库名 
             
             string tips = string.Empty;
 
@@ -161,8 +166,8 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
             //删除临时文件
             try
             {
-                Directory.Delete(tempPath, true);
-                Directory.CreateDirectory(tempPath);
+                File.Delete(path);
+                File.Delete(tempPath + dbfileLogName);
             }
             catch
             { }

@@ -39,7 +39,9 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
             }
             else {
                 try {
-                    BindList();
+                    if (!IsPostBack) {
+                        BindList();
+                    }
                 }
                 catch {
                     mstip = "MySql链接不成功;请链接数据库;>> <a href='MysqlConfig.aspx'>链接</a>";

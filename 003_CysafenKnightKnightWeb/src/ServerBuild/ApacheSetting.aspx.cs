@@ -135,7 +135,13 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
 
         protected void btnSet_Click(object sender, EventArgs e)
         {
-            int port = Convert.ToInt32(txtPort.Text);
+            int port;
+            if (!int.TryParse(txtPort.Text, out port))
+            {
+                Literal1.Visible = true;
+                Literal1.Text = "端口输入不正确";
+                return;
+            }
             bool used = InnerSvrCls.Instance.IsUsedPort(port);//判断端口是否被占用
 
             if (used)
@@ -146,7 +152,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             }
 
             bool edtD = InnerSvrCls.Instance.DefDocumentEdt(WebSvrType.Apache,hiddenDefDoc.Value);
-            bool edtP = edtD && InnerSvrCls.Instance.WebSvrPortEdt(WebSvrType.Apache, Convert.ToInt32(this.txtPort.Text));
+            bool edtP = edtD && InnerSvrCls.Instance.WebSvrPortEdt(WebSvrType.Apache, port);
 
             if (edtD && edtP)
             {

@@ -135,15 +135,20 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
         //修改nginx的属性
         protected void btnSet_Click(object sender, EventArgs e)
         {
-            int port = Convert.ToInt32(txtPort.Text);
-            if (InnerSvrCls.Instance.IsUsedPort(port))
+            int port;
+            if (!int.TryParse(txtPort.Text, out port))
+            {
+                Literal1.Visible = true;
+                Literal1.Text = "端口输入不正确";
+            }
+            else if (InnerSvrCls.Instance.IsUsedPort(port))
             {
                 Literal1.Visible = true;
                 Literal1.Text = "端口被占用，请切换端口。";
             }
             else
             {
-                if (InnerSvrCls.Instance.DefDocumentEdt(WebSvrType.Nginx, hiddenDefDoc.Value) && InnerSvrCls.Instance.WebSvrPortEdt(Core.WebSvrType.Nginx, Convert.ToInt32(txtPort.Text)))
+                if (InnerSvrCls.Instance.DefDocumentEdt(WebSvrType.Nginx, hiddenDefDoc.Value) && InnerSvrCls.Instance.WebSvrPortEdt(Core.WebSvrType.Nginx, port))
                 {
                     SetControl();
                     DisPlay();

@@ -72,9 +72,13 @@ namespace Cysafen.Knight.Core.KnightConfig
             return true;
         }
 
+        /// <summary>
+        /// 新增一条双机备份记录, model.Id 为其新 Id
+        /// </summary>
         public bool InsertMutualBack(MutualBackupInfo model)
         {
-            return Insert(Mutual, "MutualBackup", model) > 0;
+            model.Id = Insert(Mutual, "MutualBackup", model);
+            return model.Id > 0;
         }
 
         public bool DeleteMutualBackup(int id)
