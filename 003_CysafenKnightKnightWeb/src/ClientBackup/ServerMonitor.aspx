@@ -1,1 +1,1 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ServerMoniter.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.ClientBackup.ServerMonitor" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ServerMonitor.aspx.cs" Inherits="Cysafen.Knight.KnightWeb.ClientBackup.ServerMonitor" %>
