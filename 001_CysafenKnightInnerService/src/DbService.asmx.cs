@@ -473,7 +473,7 @@ namespace Cysafen.Knight.InnerService
         [SoapHeader("_Uh", Direction = SoapHeaderDirection.In)]
         public List<MutualBackupInfo> GetBackTb(int states, bool isBack)
         {
-            return new KnightConfig().GetBackTabel(states, isBack);
+            return new KnightConfig().GetBackTable(states, isBack);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Cysafen.Knight.KnightWeb
             if (!string.IsNullOrEmpty(action)) {
                 switch (action) {
                     case "RebootOS":
-                        SystmeReboot();
+                        SystemReboot();
                         break;
                     case "exit":
                         SecurityExit();
@@ -32,7 +32,7 @@ namespace Cysafen.Knight.KnightWeb
 
         }
 
-        private void SystmeReboot() {
+        private void SystemReboot() {
             InnerSvrCls.Instance.SystemReboot();
             Response.Write("sucess");
             Response.End();

@@ -12,7 +12,7 @@ public class JsonOper
     { 
         
     }
-    public StringBuilder ArrylistJson(IList<Node> arr)
+    public StringBuilder ArrayListJson(IList<Node> arr)
     {
         StringBuilder sb = new StringBuilder();
         if (arr.Count > 0)

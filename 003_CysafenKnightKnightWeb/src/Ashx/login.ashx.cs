@@ -45,21 +45,21 @@ namespace Cysafen.Knight.KnightWeb.Ashx
                             return;
                         }
 
-                        bool isExit = InnerSvrCls.Instance.AdminLogin(username, password);
+                        bool isLogin = InnerSvrCls.Instance.AdminLogin(username, password);
                         ILog log = LogManager.GetLogger(typeof(login));
                         log4net.Config.XmlConfigurator.Configure();
-                        if (isExit) {
+                        if (isLogin) {
                             log.Info(string.Format("[{0}]-->登录成功", username));
                         } else {
                             log.Warn(string.Format("[{0}]-->尝试登录", username));
                         }
                         log.Logger.Repository.Shutdown();
-                        if (isExit) {
+                        if (isLogin) {
                             context.Session["UserName"] = username;
                             context.Application["UserName"] = username;
                         }
 
-                        jsonstr = (isExit ? "{success:true}" : "{success:false,msg:'帐号或者密码输入错误,请重新输入!'}");
+                        jsonstr = (isLogin ? "{success:true}" : "{success:false,msg:'帐号或者密码输入错误,请重新输入!'}");
                     } catch (Exception) {
                         context.Session.Remove("UserName");
                     }

@@ -32,7 +32,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
             bool IsLogin = true;
             string username = null;
             string userpwd = null;
-            string moniortype = null;
+            string monitorPorts = null;
             if (string.IsNullOrEmpty(uid)) {
                 IsLogin = false;
             }
@@ -45,7 +45,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                 else {
                     username = vs[0];
                     userpwd = vs[1];
-                    moniortype = vs.Length > 2 ? vs[2] : null;
+                    monitorPorts = vs.Length > 2 ? vs[2] : null;
                     if (GetUser(username, userpwd)) {
                         IsLogin = true;
                     } else {
@@ -56,14 +56,14 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                         if (user.Login(uid)) {
                             element_Status.InnerText = "true";
                             rootNode.AppendChild(element_Status);
-                            if (!string.IsNullOrEmpty(moniortype)) {
-                                moniortype = moniortype.Trim();
-                                string[] Mts=moniortype.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                            if (!string.IsNullOrEmpty(monitorPorts)) {
+                                monitorPorts = monitorPorts.Trim();
+                                string[] ports=monitorPorts.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                                 XmlElement element_ArrayList = xmlDoc.CreateElement("SocketList");
                                 rootNode.AppendChild(element_ArrayList);
-                                for (int i = 0; i < Mts.Length; i++) {
+                                for (int i = 0; i < ports.Length; i++) {
                                     int port;
-                                    if (!int.TryParse(Mts[i], out port)) {
+                                    if (!int.TryParse(ports[i], out port)) {
                                         continue;
                                     }
                                     XmlElement element_SocketInfo = xmlDoc.CreateElement("SocketInfo");
@@ -71,7 +71,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
 
                                     //获取数据
                                     SocketMonitor socket = new SocketMonitor();
-                                    IList<SocketsMonitor> list = socket.GetMoniotrInfo(port);
+                                    IList<SocketsMonitor> list = socket.GetMonitorInfo(port);
                                     if (list != null) {
                                         foreach (SocketsMonitor oneModel in list) {
                                             // MonitorList

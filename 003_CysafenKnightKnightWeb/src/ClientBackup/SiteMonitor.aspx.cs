@@ -18,9 +18,9 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
     {
         public IS inner = new IS();
         public Cysafen.Knight.Entity.WebSiteInfo info = new Entity.WebSiteInfo();
-        public bool IsNoIisSever = true;//无Iis
-        public bool IsNoApacheSever = true;
-        public bool IsNoNginxSever = true;
+        public bool IsNoIisServer = true;//无Iis
+        public bool IsNoApacheServer = true;
+        public bool IsNoNginxServer = true;
         WebSvrType _WebType;
 
         protected void Page_Load(object sender, EventArgs e) {
@@ -71,27 +71,27 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                                 XmlElement element_Name = xmlDoc.CreateElement("SiteName");
                                 info = inner.SiteInfo(WebSvrType.IIS, sites[i].ToString());
 
-                                element_Name.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Name)));
+                                element_Name.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Name)));
                                 element_SiteInfo.AppendChild(element_Name);
 
                                 XmlElement element_Status1 = xmlDoc.CreateElement("SiteStatus");
-                                element_Status1.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.SiteStatus.ToString())));
+                                element_Status1.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.SiteStatus.ToString())));
                                 element_SiteInfo.AppendChild(element_Status1);
 
                                 XmlElement element_Domain = xmlDoc.CreateElement("SiteDomain");
-                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Domain.ToString())));
+                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain.ToString())));
                                 element_SiteInfo.AppendChild(element_Domain);
 
                                 XmlElement element_Port = xmlDoc.CreateElement("SitePort");
-                                element_Port.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Port.ToString())));
+                                element_Port.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Port.ToString())));
                                 element_SiteInfo.AppendChild(element_Port);
 
                                 XmlElement element_Path = xmlDoc.CreateElement("SitePath");
-                                element_Path.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.SiteDir)));
+                                element_Path.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.SiteDir)));
                                 element_SiteInfo.AppendChild(element_Path);
 
                                 XmlElement element_Server = xmlDoc.CreateElement("SiteServer");
-                                element_Server.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt("IIS")));
+                                element_Server.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt("IIS")));
                                 element_SiteInfo.AppendChild(element_Server);
 
 
@@ -119,27 +119,27 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                                 XmlElement element_Name = xmlDoc.CreateElement("SiteName");
                                 info = inner.SiteInfo(WebSvrType.Apache, sites[i].ToString());
 
-                                element_Name.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Name)));
+                                element_Name.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Name)));
                                 element_SiteInfo.AppendChild(element_Name);
 
                                 XmlElement element_Status1 = xmlDoc.CreateElement("SiteStatus");
-                                element_Status1.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.SiteStatus.ToString())));
+                                element_Status1.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.SiteStatus.ToString())));
                                 element_SiteInfo.AppendChild(element_Status1);
 
                                 XmlElement element_Domain = xmlDoc.CreateElement("SiteDomain");
-                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Domain.ToString())));
+                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain.ToString())));
                                 element_SiteInfo.AppendChild(element_Domain);
 
                                 XmlElement element_Port = xmlDoc.CreateElement("SitePort");
-                                element_Port.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Port.ToString())));
+                                element_Port.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Port.ToString())));
                                 element_SiteInfo.AppendChild(element_Port);
 
                                 XmlElement element_Path = xmlDoc.CreateElement("SitePath");
-                                element_Path.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.SiteDir)));
+                                element_Path.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.SiteDir)));
                                 element_SiteInfo.AppendChild(element_Path);
 
                                 XmlElement element_Server = xmlDoc.CreateElement("SiteServer");
-                                element_Server.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt("Apache")));
+                                element_Server.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt("Apache")));
                                 element_SiteInfo.AppendChild(element_Server);
 
 
@@ -168,27 +168,27 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                                 XmlElement element_Name = xmlDoc.CreateElement("SiteName");
                                 info = inner.SiteInfo(WebSvrType.Nginx, sites[i].ToString());
 
-                                element_Name.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Name)));
+                                element_Name.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Name)));
                                 element_SiteInfo.AppendChild(element_Name);
 
                                 XmlElement element_Status1 = xmlDoc.CreateElement("SiteStatus");
-                                element_Status1.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.SiteStatus.ToString())));
+                                element_Status1.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.SiteStatus.ToString())));
                                 element_SiteInfo.AppendChild(element_Status1);
 
                                 XmlElement element_Domain = xmlDoc.CreateElement("SiteDomain");
-                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Domain.ToString())));
+                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain.ToString())));
                                 element_SiteInfo.AppendChild(element_Domain);
 
                                 XmlElement element_Port = xmlDoc.CreateElement("SitePort");
-                                element_Port.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.Port.ToString())));
+                                element_Port.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Port.ToString())));
                                 element_SiteInfo.AppendChild(element_Port);
 
                                 XmlElement element_Path = xmlDoc.CreateElement("SitePath");
-                                element_Path.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt(info.SiteDir)));
+                                element_Path.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.SiteDir)));
                                 element_SiteInfo.AppendChild(element_Path);
 
                                 XmlElement element_Server = xmlDoc.CreateElement("SiteServer");
-                                element_Server.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncryt("Nginx")));
+                                element_Server.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt("Nginx")));
                                 element_SiteInfo.AppendChild(element_Server);
 
 

@@ -20,7 +20,7 @@ namespace Cysafen.Knight.KnightWeb.Common
 
         #region 公有方法
         //加密：公钥加密
-        public static string RsaEncryt(string text)
+        public static string RsaEncrypt(string text)
         {
             RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
             byte[] data = System.Text.Encoding.UTF8.GetBytes(text);

@@ -10,7 +10,7 @@ namespace Cysafen.Knight.KnightWeb.Common
 {
     public class SocketMonitor
     {
-        public IList<SocketsMonitor> GetMoniotrInfo(int ss)
+        public IList<SocketsMonitor> GetMonitorInfo(int ss)
         {
             IList<SocketsMonitor> relist_ss = new List<SocketsMonitor>();
             if (File.Exists("monitor.html"))

@@ -29,7 +29,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (!IsPostBack)
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -74,7 +74,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
         /// <summary>
         /// 显示内容
         /// </summary>
-        private void DisPlay()
+        private void Display()
         {
             string doc = InnerSvrCls.Instance.DefDocument(WebSvrType.Apache);
             if (!string.IsNullOrEmpty(doc))
@@ -111,7 +111,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrStart(WebSvrType.Apache))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -120,7 +120,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrStop(WebSvrType.Apache))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -129,7 +129,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrRestart(WebSvrType.Apache))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -157,7 +157,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (edtD && edtP)
             {
                 this.SetControl();
-                this.DisPlay();
+                this.Display();
                 this.Literal1.Visible = true;
                 this.Literal1.Text = ("修改成功");
             }

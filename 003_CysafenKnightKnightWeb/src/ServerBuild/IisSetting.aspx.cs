@@ -32,7 +32,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (!IsPostBack)
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -73,7 +73,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
         /// Must run after SetControl, because the version items below are filled only for literals
         /// that SetControl has made visible.
         /// </summary>
-        private void DisPlay()
+        private void Display()
         {
             string defDoc = InnerSvrCls.Instance.DefDocument(WebSvrType.IIS);
             if (!string.IsNullOrEmpty(defDoc))
@@ -119,7 +119,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.DefDocumentEdt(WebSvrType.IIS, hiddenDefDoc.Value))
             {
                 SetControl();
-                DisPlay();
+                Display();
                 Literal1.Visible = true;
                 Literal1.Text = "修改成功";
             }
@@ -139,7 +139,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrStart(WebSvrType.IIS))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -148,7 +148,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrStop(WebSvrType.IIS))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -157,7 +157,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrRestart(WebSvrType.IIS))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 

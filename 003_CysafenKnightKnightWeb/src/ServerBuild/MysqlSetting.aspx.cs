@@ -28,14 +28,14 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             {
                 
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
         /// <summary>
         /// 更新MYSQL基本信息.
         /// </summary>
-        private void DisPlay()
+        private void Display()
         {
             if (InnerSvrCls.Instance.MySQLExist())
             {
@@ -141,7 +141,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             }
 
             SetControl();
-            DisPlay();
+            Display();
         }
 
         protected void lbtnStart_Click(object sender, EventArgs e)
@@ -150,7 +150,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.DatabaseStatus(DatabaseType.MySQL, true))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -159,7 +159,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.DatabaseStatus(DatabaseType.MySQL, false))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 

@@ -32,7 +32,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (!IsPostBack)
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -72,7 +72,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
 
         }
 
-        void DisPlay()
+        void Display()
         {
             //端口、默认文档
             string doc = InnerSvrCls.Instance.DefDocument(WebSvrType.Nginx);
@@ -107,7 +107,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrStart(Core.WebSvrType.Nginx))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -117,7 +117,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrStop(Core.WebSvrType.Nginx))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -127,7 +127,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
             if (InnerSvrCls.Instance.WebSvrRestart(Core.WebSvrType.Nginx))
             {
                 SetControl();
-                DisPlay();
+                Display();
             }
         }
 
@@ -151,7 +151,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
                 if (InnerSvrCls.Instance.DefDocumentEdt(WebSvrType.Nginx, hiddenDefDoc.Value) && InnerSvrCls.Instance.WebSvrPortEdt(Core.WebSvrType.Nginx, port))
                 {
                     SetControl();
-                    DisPlay();
+                    Display();
                     Literal1.Visible = true;
                     Literal1.Text = "修改成功";
                 }

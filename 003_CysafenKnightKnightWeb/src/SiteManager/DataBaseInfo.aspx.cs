@@ -19,7 +19,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
             leg.InnerHtml = HttpUtility.HtmlEncode(sitename + "：数据库" + opertype);
         }
 
-        private void DisPlay()
+        private void Display()
         {
             if (opertype == "设置")//设置
             {

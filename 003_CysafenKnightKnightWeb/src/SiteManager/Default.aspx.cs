@@ -16,7 +16,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
                 //加载盘符列表
                 if (string.IsNullOrEmpty(name) || "root".Equals(name)) {
                     IList<Node> hdlist = FileAccess.GetList(name);
-                    Response.Write(Json.ArrylistJson(hdlist));
+                    Response.Write(Json.ArrayListJson(hdlist));
 
                     return;
                 }
@@ -24,7 +24,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
                 name = Server.UrlDecode(name);
                 //加载子节点
                 IList<Node> childnodes = FileAccess.GetList(name);
-                Response.Write(Json.ArrylistJson(childnodes));
+                Response.Write(Json.ArrayListJson(childnodes));
                 return;
             }
         }

@@ -23,7 +23,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         }
 
 
-        private void DisPlay()
+        private void Display()
         {
             if (opertype == "设置")//设置
             {

@@ -23,7 +23,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
             if (IsPostBack)
                 return;
             SetASP();
-            DisPlay();
+            Display();
             SetControl(opertype);
 
             if (opertype == "view")
@@ -38,7 +38,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         }
 
         //默认加载数据
-        private void DisPlay()
+        private void Display()
         {
             string sitename = Request.QueryString["sitename"];
             legtxt = sitename;

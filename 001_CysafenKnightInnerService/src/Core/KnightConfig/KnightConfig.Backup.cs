@@ -99,7 +99,7 @@ namespace Cysafen.Knight.Core.KnightConfig
         /// <summary>
         /// 双机备份记录: State 为 states 的 (-1 不限); isBack 时最新的在前
         /// </summary>
-        public List<MutualBackupInfo> GetBackTabel(int states, bool isBack)
+        public List<MutualBackupInfo> GetBackTable(int states, bool isBack)
         {
             List<MutualBackupInfo> list = All<MutualBackupInfo>(Mutual).Where(m => states == -1 || m.State == states).ToList();
             if (isBack)
