@@ -10,9 +10,9 @@ namespace Cysafen.Knight.KnightWeb.Common
 {
     public class SocketMonitor
     {
-        public IList<SocketsMonitor> GetMonitorInfo(int ss)
+        public IList<SocketsMonitor> GetMonitorInfo(int port)
         {
-            IList<SocketsMonitor> relist_ss = new List<SocketsMonitor>();
+            IList<SocketsMonitor> list = new List<SocketsMonitor>();
             if (File.Exists("monitor.html"))
             {
                 File.Delete("monitor.html");
@@ -25,12 +25,12 @@ namespace Cysafen.Knight.KnightWeb.Common
             pro.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             pro.StartInfo.RedirectStandardOutput = true;
             pro.Start();
-            string str = pro.StandardOutput.ReadToEnd();
+            string output = pro.StandardOutput.ReadToEnd();
             pro.WaitForExit();
             pro.Close();
 
-            string s3 = str.Replace("\r\n", "|");
-            string[] tcpArr = s3.Split('|');
+            string oneLine = output.Replace("\r\n", "|");
+            string[] tcpArr = oneLine.Split('|');
             try
             {
                 if (tcpArr.Length > 0)
@@ -38,42 +38,42 @@ namespace Cysafen.Knight.KnightWeb.Common
                     foreach (string item in tcpArr)
                     {
                         SocketsMonitor line = new SocketsMonitor();
-                        string ss1 = "[0-9]*\\.[0-9]*\\.[0-9]*\\.[0-9]*:[0-9]*";
-                        if (Regex.IsMatch(item, ss1))
+                        string addressPattern = "[0-9]*\\.[0-9]*\\.[0-9]*\\.[0-9]*:[0-9]*";
+                        if (Regex.IsMatch(item, addressPattern))
                         {
                             //剔除没有意义的行,UDP报文
-                            int matchCount = Regex.Matches(item, ss1).Count;
+                            int matchCount = Regex.Matches(item, addressPattern).Count;
                             if (matchCount > 1)
                             {
                                 //取第一个匹配项
-                                Match m1 = Regex.Matches(item, ss1)[0];
-                                string tmp3 = m1.Groups[0].ToString();
-                                int prot = int.Parse(tmp3.Split(':')[1]);
-                                string aip = tmp3.Split(':')[0];
+                                Match aMatch = Regex.Matches(item, addressPattern)[0];
+                                string aAddress = aMatch.Groups[0].ToString();
+                                int aPort = int.Parse(aAddress.Split(':')[1]);
+                                string aip = aAddress.Split(':')[0];
 
                                 //取第二个匹配项
-                                Match m4 = Regex.Matches(item, ss1)[1];
-                                string tmp4 = m4.Groups[0].ToString();
-                                int prot1 = int.Parse(tmp4.Split(':')[1]);
-                                string bip = tmp4.Split(':')[0];
+                                Match bMatch = Regex.Matches(item, addressPattern)[1];
+                                string bAddress = bMatch.Groups[0].ToString();
+                                int bPort = int.Parse(bAddress.Split(':')[1]);
+                                string bip = bAddress.Split(':')[0];
                                 //如果A端口是监听的端口
-                                if (prot == ss)
+                                if (aPort == port)
                                 {
                                     //检测到的IP地址
                                     line._AIP = aip;
                                     //监听端口
-                                    line._APort = prot;
+                                    line._APort = aPort;
                                     //访问的IP
                                     line._BIP = bip;
                                     //用户所使用的端口
-                                    line._BPort = prot1;
-                                    relist_ss.Add(line);
+                                    line._BPort = bPort;
+                                    list.Add(line);
                                 }
                             }
                         }
                     }
                 }
-                return relist_ss;
+                return list;
             }
             catch
             {

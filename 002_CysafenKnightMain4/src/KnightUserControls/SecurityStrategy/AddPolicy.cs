@@ -39,7 +39,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
         /// One IPv4 octet, 0 to 255, with leading zeros allowed only in the three-digit form: "010"
         /// and "7" match, "256" and "00" do not.
         /// </summary>
-        private string num = @"(25[0-5]|2[0-4]\d|[0-1]\d{2}|[1-9]?\d)";
+        private string octet = @"(25[0-5]|2[0-4]\d|[0-1]\d{2}|[1-9]?\d)";
         private string strIP = string.Empty;
         private IContainer components = null;
 
@@ -91,7 +91,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                     }
                     this.filter.SrcAddr = this.txtWIP.Text.Trim();
                     this.strIP = this.txtWIP.Text.Trim();
-                    if (!Regex.IsMatch(this.strIP, @"^" + this.num + @"\." + this.num + @"\." + this.num + @"\." + this.num + "$"))
+                    if (!Regex.IsMatch(this.strIP, @"^" + this.octet + @"\." + this.octet + @"\." + this.octet + @"\." + this.octet + "$"))
                     {
                         MessageBox.Show("IP输入不合法，请重新输入");
                     }
@@ -141,7 +141,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
             else
             {
                 this.strIP = this.txtBIP.Text.Trim();
-                if (!Regex.IsMatch(this.strIP, @"^" + this.num + @"\." + this.num + @"\." + this.num + @"\." + this.num + "$"))
+                if (!Regex.IsMatch(this.strIP, @"^" + this.octet + @"\." + this.octet + @"\." + this.octet + @"\." + this.octet + "$"))
                 {
                     MessageBox.Show("IP输入不合法，请重新输入");
                 }

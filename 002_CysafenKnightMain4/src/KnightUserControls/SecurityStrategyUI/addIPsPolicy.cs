@@ -27,7 +27,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategyUI
         private SS _Sec = new SS();
         private IS service = new IS();
         private string _Name = string.Empty;
-        private string num = @"(25[0-5]|2[0-4]\d|[0-1]\d{2}|[1-9]?\d)";
+        private string octet = @"(25[0-5]|2[0-4]\d|[0-1]\d{2}|[1-9]?\d)";
         private IContainer components = null;
 
         public addIPsPolicy(string caption)
@@ -42,12 +42,12 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategyUI
         {
             string start = this.txtStartIP.Text.Trim();
             string end = this.txtEndIP.Text.Trim();
-            string ip = @"^" + this.num + @"\." + this.num + @"\." + this.num + @"\." + this.num + "$";
+            string ipPattern = @"^" + this.octet + @"\." + this.octet + @"\." + this.octet + @"\." + this.octet + "$";
             if (string.IsNullOrEmpty(start) || string.IsNullOrEmpty(end))
             {
                 MessageBox.Show("IP不能为空");
             }
-            else if (!Regex.IsMatch(start, ip) || !Regex.IsMatch(end, ip))
+            else if (!Regex.IsMatch(start, ipPattern) || !Regex.IsMatch(end, ipPattern))
             {
                 MessageBox.Show("IP输入不合法，请重新输入");
             }
