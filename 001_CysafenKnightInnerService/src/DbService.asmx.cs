@@ -180,7 +180,7 @@ namespace Cysafen.Knight.InnerService
                 return Core.Database.MySql.instance.ExecSqlFile(dbName, file);
             }
             SqlManager.DBName = dbName;
-            return (SqlManager.Instance.ExecSqlStr(file) == -1) ? false : true;
+            return SqlManager.Instance.ExecSqlStr(file) != -1;
         }
 
         /// <summary>

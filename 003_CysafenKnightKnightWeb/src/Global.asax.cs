@@ -119,7 +119,7 @@ namespace Cysafen.Knight.KnightWeb
                 text += "<br />操作系统:" + getOSVersion();
                 string postdata = string.Format("act=LogStatistics&mac={0}&text={1}", getMacAddr(), HttpUtility.UrlEncode(text));
 
-                byte[] bytes = System.Text.UTF8Encoding.UTF8.GetBytes(postdata.ToString());
+                byte[] bytes = System.Text.UTF8Encoding.UTF8.GetBytes(postdata);
                 req.ContentLength = bytes.Length;
                 req.ContentType = "application/x-www-form-urlencoded"; //允许接收form表单提交数据
                 //把数据写入请求实体中
@@ -157,7 +157,7 @@ namespace Cysafen.Knight.KnightWeb
                 string postdata = string.Format("act=Report&MAC={0}&User={1}&ClientHost={2}&OS={3}&LogTime={4}&KnightVersion=4.0",
                    getMacAddr(), Environment.UserName, System.Net.Dns.GetHostName(), getOSVersion(), DateTime.Now.ToString());
 
-                byte[] bytes = System.Text.UTF8Encoding.UTF8.GetBytes(postdata.ToString());
+                byte[] bytes = System.Text.UTF8Encoding.UTF8.GetBytes(postdata);
                 req.ContentLength = bytes.Length;
                 req.ContentType = "application/x-www-form-urlencoded"; //允许接收form表单提交数据
                 //把数据写入请求实体中

@@ -199,22 +199,19 @@ namespace Cysafen.Knight.KnightWeb.Ashx
             int sort1 = 0;
             int sort2 = 0;
             object obj = null;
-            string sidx = sort;
-            string sord = dir;
             for (int i = 0; i < arr.Count; i++)
             {
                 for (int j = 0; j < arr.Count - i - 1; j++)
                 {
-                    sort1 = int.Parse(arr[j].GetType().GetProperty(sidx).GetValue(arr[j], null).ToString());
-                    sort2 = int.Parse(arr[j + 1].GetType().GetProperty(sidx).GetValue(arr[j + 1], null).ToString());
-                    if (sord.ToLower() == "asc")
+                    sort1 = int.Parse(arr[j].GetType().GetProperty(sort).GetValue(arr[j], null).ToString());
+                    sort2 = int.Parse(arr[j + 1].GetType().GetProperty(sort).GetValue(arr[j + 1], null).ToString());
+                    if (dir.ToLower() == "asc")
                     {
                         if (sort1 > sort2)
                         {
                             obj = arr[j];
                             arr[j] = arr[j + 1];
                             arr[j + 1] = obj;
-                            obj = null;
                         }
                     }
                     else
@@ -224,7 +221,6 @@ namespace Cysafen.Knight.KnightWeb.Ashx
                             obj = arr[j];
                             arr[j] = arr[j + 1];
                             arr[j + 1] = obj;
-                            obj = null;
                         }
                     }
                 }

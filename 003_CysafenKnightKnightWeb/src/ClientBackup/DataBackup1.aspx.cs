@@ -138,12 +138,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
             // An empty name or password fails without calling AdminLogin.
             if (!string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(UserPwd))
             {
-                bool is_login = inner.AdminLogin(Username,UserPwd);
-                if (is_login)
-                {
-                    return true;
-                }
-                return false;
+                return inner.AdminLogin(Username,UserPwd);
             }
             return false;
         }

@@ -30,7 +30,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
 
 
 
-            string ts = Common.Decipher.RsaDecrypt(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String( Server.UrlDecode(uid)))).ToString();
+            string ts = Common.Decipher.RsaDecrypt(System.Text.Encoding.UTF8.GetString(Convert.FromBase64String( Server.UrlDecode(uid))));
             string[] vs = ts.Split(new char[] { ':' }, 2);
 
             if (vs == null || vs.Length < 2 || string.IsNullOrEmpty(vs[0]) || string.IsNullOrEmpty(vs[1])) {

@@ -16,8 +16,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
             //授权验证
             string type = Server.UrlDecode(Request.QueryString["ty"]);
             string currentIP = Request.ServerVariables["REMOTE_ADDR"];
-            bool re=new Common.UserLogin().Login(type);
-            if (re == true)
+            if (new Common.UserLogin().Login(type))
             {
                 info.BackupAIP = currentIP;
                 info.BackupBIP = Request.ServerVariables["Local_Addr"];
@@ -47,17 +46,14 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                         {
                             //保存文件
                             file.SaveAs(Server.MapPath(path + name));
-                            int id = info.Id;
-                            string UploadTime = System.DateTime.Now.ToString();
-                            dbmanage.UpdateUploadTime(id, UploadTime);
+                            dbmanage.UpdateUploadTime(info.Id, System.DateTime.Now.ToString());
                             //修改数据库备份日志
-                            dbmanage.UpdateState(id, 2);
+                            dbmanage.UpdateState(info.Id, 2);
                         }
                         catch
                         {
-                            int id1 = info.Id;
                             //修改数据库备份日志
-                            dbmanage.UpdateState(id1, 1);
+                            dbmanage.UpdateState(info.Id, 1);
                         }
 
                     }

@@ -17,8 +17,6 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
     {
         IS inner = new IS();
         protected void Page_Load(object sender, EventArgs e) {
-            SocketsMonitor ms = new SocketsMonitor();
-
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.InnerXml = "<ServerMonitor></ServerMonitor>";
             XmlNode rootNode = xmlDoc.SelectSingleNode("ServerMonitor");
@@ -84,19 +82,19 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                                             element_MonitorList.AppendChild(element_AIP);
 
                                             //APort
-                                            XmlElement element_SocketType = xmlDoc.CreateElement("APort");
-                                            element_SocketType.InnerText = oneModel._APort.ToString();
-                                            element_MonitorList.AppendChild(element_SocketType);
+                                            XmlElement element_APort = xmlDoc.CreateElement("APort");
+                                            element_APort.InnerText = oneModel._APort.ToString();
+                                            element_MonitorList.AppendChild(element_APort);
 
-                                            //SocketIP
-                                            XmlElement element_SocketIP = xmlDoc.CreateElement("BIP");
-                                            element_SocketIP.InnerText = oneModel._BIP;
-                                            element_MonitorList.AppendChild(element_SocketIP);
+                                            //BIP
+                                            XmlElement element_BIP = xmlDoc.CreateElement("BIP");
+                                            element_BIP.InnerText = oneModel._BIP;
+                                            element_MonitorList.AppendChild(element_BIP);
 
-                                            //SocketPort
-                                            XmlElement element_SocketPort = xmlDoc.CreateElement("BPort");
-                                            element_SocketPort.InnerText = oneModel._BPort.ToString();
-                                            element_MonitorList.AppendChild(element_SocketPort);
+                                            //BPort
+                                            XmlElement element_BPort = xmlDoc.CreateElement("BPort");
+                                            element_BPort.InnerText = oneModel._BPort.ToString();
+                                            element_MonitorList.AppendChild(element_BPort);
 
                                         }
                                     }
@@ -137,12 +135,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
         public bool GetUser(string Username, string UserPwd) {
             if (!string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(UserPwd)) {
 
-                bool result = inner.AdminLogin(Username, UserPwd);
-                if (result == true) {
-
-                    return true;
-                }
-                return false;
+                return inner.AdminLogin(Username, UserPwd);
             }
 
             return false;

@@ -79,7 +79,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                                 element_SiteInfo.AppendChild(element_Status1);
 
                                 XmlElement element_Domain = xmlDoc.CreateElement("SiteDomain");
-                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain.ToString())));
+                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain)));
                                 element_SiteInfo.AppendChild(element_Domain);
 
                                 XmlElement element_Port = xmlDoc.CreateElement("SitePort");
@@ -127,7 +127,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                                 element_SiteInfo.AppendChild(element_Status1);
 
                                 XmlElement element_Domain = xmlDoc.CreateElement("SiteDomain");
-                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain.ToString())));
+                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain)));
                                 element_SiteInfo.AppendChild(element_Domain);
 
                                 XmlElement element_Port = xmlDoc.CreateElement("SitePort");
@@ -176,7 +176,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
                                 element_SiteInfo.AppendChild(element_Status1);
 
                                 XmlElement element_Domain = xmlDoc.CreateElement("SiteDomain");
-                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain.ToString())));
+                                element_Domain.InnerText = Convert.ToBase64String(Encoding.UTF8.GetBytes(Encrypt.RsaEncrypt(info.Domain)));
                                 element_SiteInfo.AppendChild(element_Domain);
 
                                 XmlElement element_Port = xmlDoc.CreateElement("SitePort");
@@ -225,12 +225,7 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
 
         public bool GetUser(string Username, string UserPwd) {
             if (!string.IsNullOrEmpty(Username) && !string.IsNullOrEmpty(UserPwd)) {
-                bool result = inner.AdminLogin(Username, UserPwd);
-                if (result == true) {
-
-                    return true;
-                }
-                return false;
+                return inner.AdminLogin(Username, UserPwd);
             }
 
             return false;

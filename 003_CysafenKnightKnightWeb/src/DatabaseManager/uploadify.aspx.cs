@@ -17,13 +17,12 @@ namespace Cysafen.Knight.KnightWeb.DatabaseManager
                 string dbname = Request["dbname"];
                 string opr = Request["opr"];
                 HttpPostedFile oFile = Request.Files["Filedata"];
-                string tempFloder = Server.MapPath("~/temp/");
-                string floder = tempFloder;
-                if (!Directory.Exists(floder))
+                string tempFolder = Server.MapPath("~/temp/");
+                if (!Directory.Exists(tempFolder))
                 {
-                    Directory.CreateDirectory(floder);
+                    Directory.CreateDirectory(tempFolder);
                 }
-                string filePathName = tempFloder + Path.GetFileName(oFile.FileName);
+                string filePathName = tempFolder + Path.GetFileName(oFile.FileName);
                 oFile.SaveAs(filePathName);
 
                 ILog log = LogManager.GetLogger(typeof(Upload));

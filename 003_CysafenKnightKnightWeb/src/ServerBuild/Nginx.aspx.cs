@@ -15,8 +15,7 @@ namespace Cysafen.Knight.KnightWeb.ServerBuild
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            WebSvrType webType = Core.WebSvrType.Nginx;
-            if (InnerSvrCls.Instance.WebSvrExist(webType))
+            if (InnerSvrCls.Instance.WebSvrExist(Core.WebSvrType.Nginx))
             {
                 pnlSetting.Visible = true;
                 pnlInstall.Visible = false;

@@ -14,7 +14,7 @@ namespace Cysafen.Knight.KnightWeb.SiteManager
         {
             if (Request.QueryString["msg"] != null)
             {
-                msg.Text = Server.HtmlEncode(Request.QueryString["msg"].ToString());
+                msg.Text = Server.HtmlEncode(Request.QueryString["msg"]);
             }
         }
     }
