@@ -43,7 +43,7 @@ namespace Cysafen.Knight.Core
                         {
                             folder = Path.GetDirectoryName(folder);
                         }
-                        DatabaseType type = model.DbType == 1 ? DatabaseType.MsSql : DatabaseType.MySql;
+                        DatabaseType type = model.DbType == (int)DatabaseType.MsSql ? DatabaseType.MsSql : DatabaseType.MySql;
                         if (DataBaseController.GetInstance(type).DataBaseBak(model.DBName, folder, false))
                         {
                             model.Command = new DirectoryInfo(folder).GetFiles().OrderByDescending(f => f.LastWriteTime).First().FullName;

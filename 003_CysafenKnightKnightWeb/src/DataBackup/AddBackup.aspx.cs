@@ -93,10 +93,10 @@ namespace Cysafen.Knight.KnightWeb.DataBackup
             switch (drDbType.SelectedItem.Text)
             {
                 case "MySQL":
-                    model.DbType = 0;
+                    model.DbType = (int)DatabaseType.MySql;
                     break;
                 case "MSSQL":
-                    model.DbType = 1;
+                    model.DbType = (int)DatabaseType.MsSql;
                     break;
             }
 
