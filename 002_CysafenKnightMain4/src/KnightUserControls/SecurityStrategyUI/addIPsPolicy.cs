@@ -139,7 +139,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategyUI
             this.label3.Name = "label3";
             this.label3.Text = "访问本机的端口";
             this.nudPort.Location = new Point(126, 75);
-            this.nudPort.Maximum = new decimal(new int[] { 0xffff, 0, 0, 0 });
+            this.nudPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.nudPort.Name = "nudPort";
             this.nudPort.Size = new Size(100, 21);
             this.nudPort.TabIndex = 3;
