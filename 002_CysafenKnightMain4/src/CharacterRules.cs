@@ -10,11 +10,11 @@ namespace Cysafen.Knight.Main4
         public static bool ClearPwd(string str, TextBox txb, Label lab)
         {
 
-            string str2 = str.Trim();
-            if (!(string.IsNullOrEmpty(str2)))
+            string trimmed = str.Trim();
+            if (!(string.IsNullOrEmpty(trimmed)))
             {
                 Regex regex = new Regex(@"^[\u4e00-\u9fa5a-zA-Z0-9]+$");
-                if (!regex.IsMatch(str2))
+                if (!regex.IsMatch(trimmed))
                 {
                     lab.Text = "非法字符！";
                     txb.Clear();

@@ -37,7 +37,7 @@ public class DirAccess
 
     public IList<Node> GetList(string path)
     {
-        IList<Node> l = new List<Node>();
+        IList<Node> nodes = new List<Node>();
         try
         {
             if (string.IsNullOrEmpty(path) || "root".Equals(path))
@@ -46,11 +46,11 @@ public class DirAccess
 
                 foreach (string drive in drives)
                 {
-                    Node t = new Node();
-                    t.Id = drive;
-                    t.Leaf = false;
-                    t.Text = drive;
-                    l.Add(t);
+                    Node node = new Node();
+                    node.Id = drive;
+                    node.Leaf = false;
+                    node.Text = drive;
+                    nodes.Add(node);
                 }
             }
             else
@@ -58,17 +58,17 @@ public class DirAccess
                 string[] driDirectories = Directory.GetDirectories(path);
                 foreach (string subDir in driDirectories)
                 {
-                    Node t = new Node();
-                    t.Id = subDir;
-                    t.Leaf = false;
-                    t.Text = Path.GetFileName(subDir);
-                    l.Add(t);
+                    Node node = new Node();
+                    node.Id = subDir;
+                    node.Leaf = false;
+                    node.Text = Path.GetFileName(subDir);
+                    nodes.Add(node);
                 }
             }
         }
         catch (Exception)
         {
         }
-        return l;
+        return nodes;
     }
 }

@@ -14,9 +14,9 @@ namespace Cysafen.Knight.KnightWeb.ClientBackup
         protected void Page_Load(object sender, EventArgs e)
         {
             //授权验证
-            string type = Server.UrlDecode(Request.QueryString["ty"]);
+            string ty = Server.UrlDecode(Request.QueryString["ty"]);
             string currentIP = Request.ServerVariables["REMOTE_ADDR"];
-            if (new Common.UserLogin().Login(type))
+            if (new Common.UserLogin().Login(ty))
             {
                 info.BackupAIP = currentIP;
                 info.BackupBIP = Request.ServerVariables["Local_Addr"];

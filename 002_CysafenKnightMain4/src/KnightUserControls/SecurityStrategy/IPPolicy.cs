@@ -391,7 +391,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
 
         }
         #endregion
-        IpsecFilter policy = null;
+        IpsecFilter selectedFilter = null;
         Cysafen.Knight.WebServicesHelp.IS service = new Cysafen.Knight.WebServicesHelp.IS();
         #region 方法
         /// <summary>
@@ -412,23 +412,23 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
         {
             
             lvwWhite.Items.Clear();
-            List<IpsecFilter> ipls = service.ReloadFilterList(false);
+            List<IpsecFilter> filters = service.ReloadFilterList(false);
             // A null or empty list just leaves the view cleared.
-            if (ipls != null && ipls.Count > 0)
+            if (filters != null && filters.Count > 0)
             {
-                foreach (IpsecFilter i in ipls)
+                foreach (IpsecFilter filter in filters)
                 {
                     // FilterDescription is converted with ToString, so every field of each filter
                     // must be non-null.
-                    ListViewItem li = new ListViewItem(new string[]{i.SrcAddr.ToString(),
-                                                                    i.DstAddr.ToString(),
-                                                                    i.Srcport.ToString(),
-                                                                    i.Dstport.ToString(),
-                                                                    i.Protocol.ToString(),
-                                                                    i.FilterDescription.ToString()});
+                    ListViewItem li = new ListViewItem(new string[]{filter.SrcAddr.ToString(),
+                                                                    filter.DstAddr.ToString(),
+                                                                    filter.Srcport.ToString(),
+                                                                    filter.Dstport.ToString(),
+                                                                    filter.Protocol.ToString(),
+                                                                    filter.FilterDescription.ToString()});
                     // The filter object is kept on the row so deletion can read its addresses and
                     // port back without parsing the cell text.
-                    li.Tag = i;
+                    li.Tag = filter;
                     lvwWhite.Items.Add(li);
                 }
             }
@@ -447,18 +447,18 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
         {
             
             lvwBlack.Items.Clear();
-            List<IpsecFilter> ipls = service.ReloadFilterList(true);
-            if (ipls != null && ipls.Count > 0)
+            List<IpsecFilter> filters = service.ReloadFilterList(true);
+            if (filters != null && filters.Count > 0)
             {
-                foreach (IpsecFilter i in ipls)
+                foreach (IpsecFilter filter in filters)
                 {
-                    ListViewItem li = new ListViewItem(new string[]{i.SrcAddr.ToString(),
-                                                                    i.DstAddr.ToString(),
-                                                                    i.Srcport.ToString(),
-                                                                    i.Dstport.ToString(),
-                                                                    i.Protocol.ToString(),
-                                                                    i.FilterDescription.ToString()});
-                    li.Tag = i;
+                    ListViewItem li = new ListViewItem(new string[]{filter.SrcAddr.ToString(),
+                                                                    filter.DstAddr.ToString(),
+                                                                    filter.Srcport.ToString(),
+                                                                    filter.Dstport.ToString(),
+                                                                    filter.Protocol.ToString(),
+                                                                    filter.FilterDescription.ToString()});
+                    li.Tag = filter;
                     lvwBlack.Items.Add(li);
                 }
             }
@@ -556,7 +556,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
             if (lvwWhite.SelectedItems.Count == 0) return;
             if (MessageBox.Show("是否要删除此IP安全规则", "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK)
             {
-                policy = (IpsecFilter)lvwWhite.SelectedItems[0].Tag;
+                selectedFilter = (IpsecFilter)lvwWhite.SelectedItems[0].Tag;
                 // The log entry is written before the delete call, so it is recorded even when the
                 // deletion fails.
                 _Sec.AppendLog("删除IP安全策略");
@@ -564,7 +564,7 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                 // Rules are matched by source address, destination port and destination address
                 // only, so rules differing just in source port or protocol cannot be told apart
                 // here.
-                if(service.DeleteFilter("whiteFilterList", policy.SrcAddr, policy.Dstport, policy.DstAddr))
+                if(service.DeleteFilter("whiteFilterList", selectedFilter.SrcAddr, selectedFilter.Dstport, selectedFilter.DstAddr))
                 {
                         MessageBox.Show("删除成功");
                         GetWhiteInfo();
@@ -592,8 +592,8 @@ namespace Cysafen.Knight.Main4.KnightUserControls.SecurityStrategy
                 // Logged ahead of reading the selection, unlike the white-list handler; either
                 // order records the attempt regardless of outcome.
                 _Sec.AppendLog("删除IP安全策略");
-                policy = (IpsecFilter)lvwBlack.SelectedItems[0].Tag;
-                if(service.DeleteFilter("blackFilterList", policy.SrcAddr, policy.Dstport, policy.DstAddr))
+                selectedFilter = (IpsecFilter)lvwBlack.SelectedItems[0].Tag;
+                if(service.DeleteFilter("blackFilterList", selectedFilter.SrcAddr, selectedFilter.Dstport, selectedFilter.DstAddr))
                 {
 
                     MessageBox.Show("删除成功");
